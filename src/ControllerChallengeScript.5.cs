@@ -1,4 +1,3 @@
-using DevMiniGame;
 using System;
 using System.Collections;
 using System.Collections.Generic;
