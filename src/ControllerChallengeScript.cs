@@ -10,6 +10,8 @@ public partial class ControllerChallengeScript : MonoBehaviour
 	
 	private GameObject[][] objBlock;
 	public static int[][] colorArray;
+	// The board, as in ControllerScript: 0 empty, 1 block, 3 refresh, 5/7/9 combo blocks.
+	public static int[][] objArray;
 	public static int[]posBlockInScene;
 	private int[]colorBlockInScene;
 	private GameObject[]listBlockInScene = new GameObject[3];
@@ -351,7 +353,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		// end, so the best label climbs in step with the score.
 		if (StaticScript.bestChallenge < scoreNow) {
 			StaticScript.bestChallenge = scoreNow;
-			PlayerPrefs.SetInt ("highsscoreC", StaticScript.bestChallenge);
+			PlayerPrefs.SetInt ("highscoreC", StaticScript.bestChallenge);
 			txtHighScore.text = StaticScript.bestChallenge.ToString ("#,##0").Replace (',', '.');
 		}
 	}
@@ -498,4 +500,135 @@ public partial class ControllerChallengeScript : MonoBehaviour
 	public Button btnHammer;
 
 	private int countEatTarget;
+
+	/// <summary>
+	/// Shows the combo effect for n target shapes cleared in this move: from 2 on, the matching
+	/// prefEffCombo entry (n-2, the last one for higher counts) restarts and its sound plays.
+	/// </summary>
+	void ShowCombo(int n) {
+		if (n < 2) {
+			return;
+		}
+		int k = n - 2 < prefEffCombo.Length ? n - 2 : prefEffCombo.Length - 1;
+		prefEffCombo [k].SetActive (false);
+		prefEffCombo [k].SetActive (true);
+		StaticScript.AddSound (9 + k);
+	}
+
+	/// <summary>
+	/// Picks a new target in 0..23, never the current one, counts and saves the cleared target, and
+	/// plays the target animation, whose EndAnimationTarget event shows the new picture.
+	/// </summary>
+	void ChangeTarget() {
+		int newTarget = Random.Range (0, 24);
+		while (newTarget == StaticScript.typeTarget) {
+			newTarget = Random.Range (0, 24);
+		}
+		StaticScript.typeTarget = newTarget;
+		countEatTarget++;
+		PlayerPrefs.SetInt ("counttarget", countEatTarget);
+		objTarget.GetComponent<Animator> ().SetTrigger ("isActive");
+	}
+
+	/// <summary>
+	/// Replaces the three pieces after a refresh was spent; the caller has already lowered the count.
+	/// </summary>
+	public void ButtonChangeBlock() {
+		txtChange.text = StaticScript.countChangeChallenge.ToString ();
+		txtMax.SetActive (false);
+		for (int i = 0; i < 3; i++) {
+			Destroy (listBlockInScene [i]);
+		}
+		CreateBlockPos1 (-1, true);
+		CreateBlockPos2 (-1);
+		CreateBlockPos3 (-1);
+		CheckGameOver ();
+	}
+
+	/// <summary>
+	/// Matches a solid block of three rows of four cells, 12 cells: rows j to j+2, columns i to i+3.
+	/// i stops at 6 and j at 7, so i+3 and j+2 reach 9.
+	/// </summary>
+	IEnumerator CheckBlock23() {
+		bool isChangeNewType = false;
+		for (int i = 0; i <= 6; i++) {
+			for (int j = 0; j <= 7; j++) {
+				bool isEat = true;
+				List<List<int>> lstEat = new List<List<int>> ();
+				for (int r = j; r <= j + 2; r++) {
+					for (int c = i; c <= i + 3; c++) {
+						if (objArray [r] [c] == 0) {
+							isEat = false;
+						} else {
+							lstEat.Add (new List<int> () { r, c });
+						}
+					}
+				}
+				if (isEat) {
+					StaticScript.AddSound (0);
+					countEat += 1;
+					ShowCombo (countEat);
+					isContainEat = true;
+					isChangeNewType = true;
+					int leftright = 2;
+					for (int k = 0; k < lstEat.Count; k++) {
+						int a = lstEat [k] [0];
+						int b = lstEat [k] [1];
+						objBlock [a] [b].GetComponent<BoxCollider2D> ().enabled = true;
+						objBlock [a] [b].transform.GetChild (0).GetComponent<Animator> ().enabled = true;
+						objBlock [a] [b].transform.GetChild (0).GetComponent<SpriteRenderer> ().sprite = listColor [7];
+						objBlock [a] [b].transform.GetChild (0).GetComponent<Animator> ().SetTrigger ("isEat");
+					}
+					yield return new WaitForSeconds (0.5f);
+					int scoreAdd = 0;
+					for (int k = 0; k < lstEat.Count; k++) {
+						int a = lstEat [k] [0];
+						int b = lstEat [k] [1];
+						switch (objArray [a] [b]) {
+						case 5: listCombo2.Add (new List<int> () { a, b }); break;
+						case 7: listCombo3.Add (new List<int> () { a, b }); break;
+						case 9: listCombo4.Add (new List<int> () { a, b }); break;
+						default:
+							for (int m = objBlock [a] [b].transform.childCount - 1; m >= 0; m--) {
+								if (objBlock [a] [b].transform.GetChild (m).name.Contains ("Refresh")) {
+									GameObject objRef = objBlock [a] [b].transform.GetChild (m).gameObject;
+									objRef.transform.parent = null;
+									iTween.MoveTo (objRef, iTween.Hash ("x", txtChange.transform.position.x, "y", txtChange.transform.position.y, "time", 1, "oncomplete", "addRefresh", "oncompletetarget", this.gameObject, "easetype", iTween.EaseType.easeOutQuad));
+									Destroy (objRef, 1.5f);
+								} else {
+									Destroy (objBlock [a] [b].transform.GetChild (m).gameObject);
+								}
+							}
+							GameObject eff = Instantiate (objEffectStar, objBlock [a] [b].transform.position, Quaternion.identity);
+							eff.transform.parent = objAllEffect.transform;
+							eff.transform.localScale = new Vector3 (0.5f, 0.5f);
+							eff.GetComponent<SpriteRenderer> ().sprite = listSprEffect [colorArray [a] [b]];
+							var effP = eff.transform.GetChild (0).gameObject.GetComponent<ParticleSystem> ().main;
+							effP.startColor = listColorEffect [colorArray [a] [b]];
+							leftright *= -1;
+							Vector3[] use = new Vector3[3];
+							use [0] = eff.transform.position;
+							use [2] = new Vector3 (posStar.position.x, posStar.position.y);
+							use [1] = new Vector3 ((use [0].x + use [2].x) / 2 + leftright, (use [0].y + use [2].y) / 2);
+							iTween.MoveTo (eff, iTween.Hash ("path", use, "movetopath", true, "time", 1.5f, "oncomplete", "addScore", "oncompletetarget", this.gameObject, "easetype", iTween.EaseType.easeOutQuad));
+							iTween.ScaleTo (eff, iTween.Hash ("x", 1.5f, "y", 1.5f, "time", 1.5f, "easetype", iTween.EaseType.easeInCubic));
+							Destroy (eff, 2);
+							colorArray [a] [b] = -1;
+							scoreAdd++;
+							StaticScript.AddSound (15);
+							yield return new WaitForSeconds (0.04f);
+							break;
+						}
+						objArray [a] [b] = 0;
+					}
+					yield return new WaitForSeconds (0.5f);
+					UpdateScore (scoreAdd, Random.Range (0, 7));
+				}
+			}
+		}
+		if (isChangeNewType) {
+			ChangeTarget ();
+		}
+		isCalculate = false;
+	}
 }
