@@ -652,6 +652,7 @@ public class ButtonScript : MonoBehaviour
                     StartCoroutine(controllerChallenge.OnGameOver());
                 }
             }
+            StaticScript.typeShop = 0;
         }
         // Hammer and wand counts may have changed through purchases, so the UI is refreshed on
         // every close.

@@ -223,7 +223,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		PlayerPrefs.DeleteKey("Ccolor2");
 		PlayerPrefs.DeleteKey("Ccolor3");
 		PlayerPrefs.DeleteKey("scoreC");
-		PlayerPrefs.SetInt("countreset", 3);
+		PlayerPrefs.SetInt("countresetC", 3);
 		StaticScript.scoreChallenge = 0;
 		StaticScript.countRate++;
 		// The rating prompt replaces the game-over screen on every third game over, until the

@@ -319,7 +319,7 @@ public class ControllerScript : MonoBehaviour
         if (StaticScript.bestClassic < scoreNow)
         {
             StaticScript.bestClassic = scoreNow;
-            PlayerPrefs.SetInt("highsscoreC", StaticScript.bestClassic);
+            PlayerPrefs.SetInt("highscore", StaticScript.bestClassic);
 
             txtHighScore.text = StaticScript.bestClassic.ToString("#,##0").Replace(',', '.');
         }
