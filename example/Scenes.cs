@@ -89,7 +89,7 @@ public static class Scenes
     /// <summary>The shop panel: child 0 holds the eight items (7 removes ads) and the close button.</summary>
     static GameObject Shop(GameObject parent, Action<int> buy, Action close)
     {
-        GameObject shop = Panel("Shop", parent, null);
+        GameObject shop = Panel("ShopPanel", parent, null);
         GameObject items = Obj("ShopItems", shop);
         for (int i = 0; i < 8; i++)
         {
