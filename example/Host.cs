@@ -131,7 +131,7 @@ public static class Host
             }
             var pieces = Enumerable.Range(0, 3).Select(TrayPiece).ToArray();
             s.Append("tray: " + string.Concat(pieces.Select((p, i) => ("[" + i + "] " + (p == null ? "-" : p.name.Replace("(Clone)", ""))).PadRight(16))) + "\n");
-            for (int line = 0; line < 3; line++)
+            for (int line = 0; line < 4; line++)
             {
                 s.Append("      " + string.Concat(pieces.Select(p => Shape(p, line).PadRight(16))).TrimEnd() + "\n");
             }
@@ -154,7 +154,7 @@ public static class Host
         }
         var squares = Enumerable.Range(0, piece.transform.childCount).Select(i => piece.transform.GetChild(i)).ToList();
         char mark = squares[0].GetComponent<SpriteRenderer>().sprite?.name == "Over" ? 'x' : '#';
-        var cols = new StringBuilder("   ");
+        var cols = new StringBuilder("    ");
         foreach (Transform t in squares.Where(t => Math.Round(-t.localPosition.y / Scenes.CellSize) == line))
         {
             cols[(int)Math.Round(t.localPosition.x / Scenes.CellSize)] = mark;

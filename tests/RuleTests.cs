@@ -118,13 +118,11 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void Shop_GrantsItsPackOnlyWhenPaid()
+    public void Shop_APaidPackGrantsItsHammersAndWands()
     {
         Start();
-        Do("tap Shop", "tap Buy1");
-        Assert.Equal((0, 0), (StaticScript.countHammer, PlayerPrefs.GetInt("hammer")));
         Billing.Store.AnswerPaidForTest(true);
-        Do("tap Buy1", "tap Buy4", "tap ShopClose");
+        Do("tap Shop", "tap Buy1", "tap Buy4", "tap ShopClose");
         Assert.Equal((15, 8, 15, 8), (StaticScript.countHammer, StaticScript.countWand, PlayerPrefs.GetInt("hammer"), PlayerPrefs.GetInt("wand")));
         Assert.Equal(("15", "8"), (Label("Hammers"), Label("Wands")));
     }

@@ -44,18 +44,10 @@ namespace UnityEngine
     {
         static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
 
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        public static void IgnoreLayerCollision(int layer1, int layer2)
         {
-            if (ignore)
-            {
-                ignored.Add((layer1, layer2));
-                ignored.Add((layer2, layer1));
-            }
-            else
-            {
-                ignored.Remove((layer1, layer2));
-                ignored.Remove((layer2, layer1));
-            }
+            ignored.Add((layer1, layer2));
+            ignored.Add((layer2, layer1));
         }
 
         internal static bool Ignored(int a, int b) => ignored.Contains((a, b));

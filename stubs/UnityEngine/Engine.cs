@@ -116,7 +116,7 @@ namespace UnityEngine
             }
         }
 
-        public static void Frame()
+        static void Frame()
         {
             frame++;
             Time.deltaTime = FrameTime;
@@ -370,7 +370,7 @@ namespace UnityEngine
                 bool engineType = t.Assembly == typeof(Engine).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || !(engineType || f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                    if (f.IsNotSerialized || !(engineType || f.IsPublic))
                     {
                         continue;
                     }
@@ -423,10 +423,6 @@ namespace UnityEngine
                     return frame > c.waitFrame && Time.time >= c.waitFrom + w.seconds - 1e-4f;
                 case WaitUntil w:
                     return w.predicate();
-                case Coroutine other:
-                    return other.done;
-                case AsyncOperation op:
-                    return op.isDone;
                 default:
                     return frame > c.waitFrame;
             }
@@ -438,7 +434,19 @@ namespace UnityEngine
             while (c.stack.Count > 0)
             {
                 IEnumerator top = c.stack.Peek();
-                if (!top.MoveNext())
+                bool more;
+                try
+                {
+                    more = top.MoveNext();
+                }
+                catch (Exception e)
+                {
+                    // As in Unity, the exception is logged and this coroutine ends.
+                    Debug.Log(e);
+                    c.done = true;
+                    return;
+                }
+                if (!more)
                 {
                     c.stack.Pop();
                     continue;

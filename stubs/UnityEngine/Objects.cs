@@ -9,9 +9,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute { }
-
     public class Object
     {
         internal bool destroyed;
@@ -189,8 +186,6 @@ namespace UnityEngine
 
         internal override void EngineEnable() => Call("OnEnable", null);
 
-        internal override void EngineDisable() => Call("OnDisable", null);
-
         /// <summary>Calls a method of this script by name, private ones too, as the engine's messages
         /// do; a method returning IEnumerator is started as a coroutine.</summary>
         internal bool Call(string methodName, object value)
@@ -213,8 +208,9 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                throw;
+                // As in Unity, a script's exception is logged and the game goes on.
+                Debug.Log(e.InnerException);
+                return true;
             }
             if (result is IEnumerator routine)
             {

@@ -20,9 +20,6 @@ namespace UnityEngine
         }
 
         public static Vector2 one => new Vector2(1, 1);
-
-        public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y);
-        public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
     }
 
     public struct Vector3
@@ -149,7 +146,6 @@ namespace UnityEngine
 
         public string error { get; private set; }
         public string text { get; private set; } = "";
-        public bool isDone => request.IsCompleted;
 
         internal void Finish()
         {
@@ -201,12 +197,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 
         public static void DeleteKey(string key) => dirty |= Values.Remove(key);
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            dirty = true;
-        }
 
         static void Set(string key, object value)
         {
