@@ -197,18 +197,19 @@ public static class Scenes
         c.listSprEffect = Sprites("Star", 7);
         c.sprOver = over;
         c.listBlock = Pieces.Select(p => Piece(p, colors, over, cellSprite)).ToArray();
-        c.blockDefault = Prefab("Block", typeof(SpriteRenderer), typeof(Animator));
-        c.objRefresh = Prefab("Refresh", typeof(SpriteRenderer));
-        c.objEffectStar = Prefab("Star", typeof(SpriteRenderer));
+        c.blockDefault = Prefab<SpriteRenderer>("Block");
+        c.blockDefault.AddComponent<Animator>();
+        c.objRefresh = Prefab<SpriteRenderer>("Refresh");
+        c.objEffectStar = Prefab<SpriteRenderer>("Star");
         Obj("Sparkle", c.objEffectStar).AddComponent<ParticleSystem>();
-        c.effectHeart1 = Prefab("Heart1", typeof(ParticleSystem));
-        c.effectHeart2 = Prefab("Heart2", typeof(ParticleSystem));
-        c.effectAddScore = Prefab("AddScore", typeof(Text));
-        c.prefBlockCombo2 = Prefab("ComboBlock2", typeof(SpriteRenderer));
-        c.prefBlockCombo3 = Prefab("ComboBlock3", typeof(SpriteRenderer));
-        c.prefBlockCombo4 = Prefab("ComboBlock4", typeof(SpriteRenderer));
-        c.prefEffEatItem = Prefab("EatItem", typeof(ParticleSystem));
-        c.prefEffEatItem24 = Prefab("EatItem24", typeof(SpriteRenderer));
+        c.effectHeart1 = Prefab<ParticleSystem>("Heart1");
+        c.effectHeart2 = Prefab<ParticleSystem>("Heart2");
+        c.effectAddScore = Prefab<Text>("AddScore");
+        c.prefBlockCombo2 = Prefab<SpriteRenderer>("ComboBlock2");
+        c.prefBlockCombo3 = Prefab<SpriteRenderer>("ComboBlock3");
+        c.prefBlockCombo4 = Prefab<SpriteRenderer>("ComboBlock4");
+        c.prefEffEatItem = Prefab<ParticleSystem>("EatItem");
+        c.prefEffEatItem24 = Prefab<SpriteRenderer>("EatItem24");
         c.objAllEffect = Obj("Effects");
         c.posStar = Obj("StarTarget", hud).transform;
 
@@ -310,13 +311,11 @@ public static class Scenes
         return panel;
     }
 
-    static GameObject Prefab(string name, params Type[] components)
+    /// <summary>An effect or block to clone, with its one component.</summary>
+    static GameObject Prefab<T>(string name) where T : Component, new()
     {
         var go = new GameObject(name);
-        foreach (Type t in components)
-        {
-            go.GetType().GetMethod("AddComponent").MakeGenericMethod(t).Invoke(go, null);
-        }
+        go.AddComponent<T>();
         return Engine.Prefab(go);
     }
 
