@@ -22,6 +22,8 @@ public class ButtonMenuScript : MonoBehaviour
         {
             imgSound.sprite = sprSoundOff;
         }
+        txtHammer.text = StaticScript.countHammer.ToString();
+        txtWand.text = StaticScript.countWand.ToString();
     }
 
     public void ButtonClassic(Button btn)

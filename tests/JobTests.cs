@@ -24,6 +24,7 @@ public class JobTests : GameTest
         Assert.Equal("SoundOff", Find("Sound").GetComponent<Image>().sprite.name);
         Assert.True(StaticScript.isEndLoading);
         Assert.Null(Find("Loading"));
+        Assert.Equal(("4", "2"), (Label("Hammers"), Label("Wands")));
     }
 
     [Fact]
