@@ -290,6 +290,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 
 		isCalculate = false;
 		StaticScript.isPause = false;
+		StaticScript.isUseHammer = false;
 		if (StaticScript.isFirstPlayer) {
 			PlayerPrefs.SetInt ("first", 1);
 			panelTutorials0.SetActive (true);

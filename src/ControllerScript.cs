@@ -247,6 +247,7 @@ public class ControllerScript : MonoBehaviour
 
         isCalculate = false;
         StaticScript.isPause = false;
+        StaticScript.isUseHammer = false;
 
         for (int i = 0; i < 10; i++)
         {

@@ -107,6 +107,14 @@ public class RuleTests : GameTest
     }
 
     [Fact]
+    public void Hammer_ArmedWhenTheGameIsLeftIsNotSpentInTheNextGame()
+    {
+        Start(("first", 1), ("hammer", 1));
+        Do("tap Classic", "tap Hammer", "tap Pause", "tap Home", "tap Classic", "cell 0 0");
+        Assert.Equal(1, StaticScript.countHammer);
+    }
+
+    [Fact]
     public void Shop_ClosedFromTheGameOverPromptEndsTheGameOnlyOnce()
     {
         Start(With(FullBoard(""), Saved("countreset", 0), Saved("deadvideo", 1)));
