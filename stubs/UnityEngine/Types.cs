@@ -167,7 +167,7 @@ namespace UnityEngine
         static bool dirty;
 
         /// <summary>The file the values live in; the host may point it elsewhere before the first use.</summary>
-        public static string FilePath { get; set; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), Application.identifier, "prefs.txt");
+        public static string FilePath { get; set; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), Application.identifier, "prefs.txt");
 
         static Dictionary<string, object> Values
         {
