@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -779,13 +780,12 @@ public partial class ControllerChallengeScript : MonoBehaviour
         yield return new WaitForSeconds(0);
 
         // isCreateRefresh is set outside this routine. The flag is cleared first, so one request
-        // produces at most one refresh block.
-        if (isCreateRefresh)
+        // produces at most one refresh block; with no plain block on the board it stays pending.
+        if (isCreateRefresh && objArray.Any(row => row.Contains(1)))
         {
             isCreateRefresh = false;
             bool chek = false;
-            // Random cells are tried until a plain block (code 1) is found. With no code 1 cell on
-            // the board, this loop never ends and the frame freezes.
+            // Random cells are tried until a plain block (code 1) is found.
             while (chek == false)
             {
                 int rnI = Random.Range(0, 10);

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -591,8 +592,8 @@ public class ControllerScript : MonoBehaviour
         isCreateRefresh = false;
 
         bool chek = false;
-        // Retries random cells until it finds a plain block (code 1). If the board has no code-1
-        // cell, this loop never ends and never yields.
+        // Retries random cells until it finds a plain block (code 1); checkCreateRefresh starts
+        // this only while the board holds one.
         while (!chek)
         {
             int i = Random.Range(0, 10);
@@ -1986,7 +1987,8 @@ public class ControllerScript : MonoBehaviour
 
     private void checkCreateRefresh()
     {
-        if (isCreateRefresh)
+        // With no plain block on the board the request stays pending for a later move.
+        if (isCreateRefresh && objArray.Any(row => row.Contains(1)))
         {
             StartCoroutine(CreateRefreshInScene());
         }

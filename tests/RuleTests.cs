@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -49,6 +50,20 @@ public class RuleTests : GameTest
         Assert.Equal(3, Host.Board[5][5]);
         Assert.Equal(2, PlayerPrefs.GetInt("countcreate"));
         Assert.Contains(Engine.Objects(), g => g.name == "Refresh(Clone)" && g.transform.parent.name == "DefaultBlock6-6");
+    }
+
+    [Fact]
+    public void RefreshToken_DueWithNoPlainBlockLeftWaitsForTheNextMoveInBothModes()
+    {
+        Start(With(Blocks("", Line(9, 0, 8)), Saved("score", 495), Singles));
+        Assert.True(Task.Run(() => Do("tap Classic", "drag 0 9 9")).Wait(10000));
+        Do("drag 1 0 0");
+        Assert.Equal(3, Host.Board[0][0]);
+        var square = Enumerable.Range(0, 4).SelectMany(r => Line(r, 0, 3)).Where(c => c != (3, 3)).ToArray();
+        Start(With(Blocks("C", square), Saved("scoreC", 490), Saved("typetarget", 3), Saved("Cblock1", 0), Saved("Cblock2", 0)));
+        Assert.True(Task.Run(() => Do("tap Challenge", "drag 0 3 3", "wait 3")).Wait(10000));
+        Do("drag 1 0 0", "wait 1");
+        Assert.Equal(3, Host.Board[0][0]);
     }
 
     [Fact]
