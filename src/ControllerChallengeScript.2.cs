@@ -270,23 +270,19 @@ public partial class ControllerChallengeScript : MonoBehaviour
                                 scoreCombo2++;
                                 break;
                             case 5:
-                                // List<int>.Contains compares references, and a newly built list
-                                // never matches one already queued. So this check never rejects
-                                // anything: one combo cell reached from two blasts in the same
-                                // wave is queued twice.
-                                if (listCombo2.Contains(new List<int>() { lstCombo2New[i][0], j }) == false)
+                                if (listCombo2.Exists(c => c[0] == lstCombo2New[i][0] && c[1] == j) == false)
                                 {
                                     listCombo2.Add(new List<int>() { lstCombo2New[i][0], j });
                                 }
                                 break;
                             case 7:
-                                if (listCombo3.Contains(new List<int>() { lstCombo2New[i][0], j }) == false)
+                                if (listCombo3.Exists(c => c[0] == lstCombo2New[i][0] && c[1] == j) == false)
                                 {
                                     listCombo3.Add(new List<int>() { lstCombo2New[i][0], j });
                                 }
                                 break;
                             case 9:
-                                if (listCombo4.Contains(new List<int>() { lstCombo2New[i][0], j }) == false)
+                                if (listCombo4.Exists(c => c[0] == lstCombo2New[i][0] && c[1] == j) == false)
                                 {
                                     listCombo4.Add(new List<int>() { lstCombo2New[i][0], j });
                                 }
@@ -348,19 +344,19 @@ public partial class ControllerChallengeScript : MonoBehaviour
                                 scoreCombo2++;
                                 break;
                             case 5:
-                                if (listCombo2.Contains(new List<int>() { j, lstCombo2New[i][1] }) == false)
+                                if (listCombo2.Exists(c => c[0] == j && c[1] == lstCombo2New[i][1]) == false)
                                 {
                                     listCombo2.Add(new List<int>() { j, lstCombo2New[i][1] });
                                 }
                                 break;
                             case 7:
-                                if (listCombo3.Contains(new List<int>() { j, lstCombo2New[i][1] }) == false)
+                                if (listCombo3.Exists(c => c[0] == j && c[1] == lstCombo2New[i][1]) == false)
                                 {
                                     listCombo3.Add(new List<int>() { j, lstCombo2New[i][1] });
                                 }
                                 break;
                             case 9:
-                                if (listCombo4.Contains(new List<int>() { j, lstCombo2New[i][1] }) == false)
+                                if (listCombo4.Exists(c => c[0] == j && c[1] == lstCombo2New[i][1]) == false)
                                 {
                                     listCombo4.Add(new List<int>() { j, lstCombo2New[i][1] });
                                 }
@@ -464,19 +460,19 @@ public partial class ControllerChallengeScript : MonoBehaviour
                                     scoreCombo3++;
                                     break;
                                 case 5:
-                                    if (listCombo2.Contains(new List<int>() { m, l }) == false)
+                                    if (listCombo2.Exists(c => c[0] == m && c[1] == l) == false)
                                     {
                                         listCombo2.Add(new List<int>() { m, l });
                                     }
                                     break;
                                 case 7:
-                                    if (listCombo3.Contains(new List<int>() { m, l }) == false)
+                                    if (listCombo3.Exists(c => c[0] == m && c[1] == l) == false)
                                     {
                                         listCombo3.Add(new List<int>() { m, l });
                                     }
                                     break;
                                 case 9:
-                                    if (listCombo4.Contains(new List<int>() { m, l }) == false)
+                                    if (listCombo4.Exists(c => c[0] == m && c[1] == l) == false)
                                     {
                                         listCombo4.Add(new List<int>() { m, l });
                                     }
@@ -587,20 +583,20 @@ public partial class ControllerChallengeScript : MonoBehaviour
                                         scoreCombo4++;
                                         break;
                                     case 5:
-                                        if (listCombo2.Contains(new List<int>() { lstCombo4New[i][0] + m, l }) == false)
+                                        if (listCombo2.Exists(c => c[0] == lstCombo4New[i][0] + m && c[1] == l) == false)
                                         {
                                             listCombo2.Add(new List<int>() { lstCombo4New[i][0] + m, l });
                                         }
 
                                         break;
                                     case 7:
-                                        if (listCombo3.Contains(new List<int>() { lstCombo4New[i][0] + m, l }) == false)
+                                        if (listCombo3.Exists(c => c[0] == lstCombo4New[i][0] + m && c[1] == l) == false)
                                         {
                                             listCombo3.Add(new List<int>() { lstCombo4New[i][0] + m, l });
                                         }
                                         break;
                                     case 9:
-                                        if (listCombo4.Contains(new List<int>() { lstCombo4New[i][0] + m, l }) == false)
+                                        if (listCombo4.Exists(c => c[0] == lstCombo4New[i][0] + m && c[1] == l) == false)
                                         {
                                             listCombo4.Add(new List<int>() { lstCombo4New[i][0] + m, l });
                                         }
@@ -672,22 +668,19 @@ public partial class ControllerChallengeScript : MonoBehaviour
                                         scoreCombo4++;
                                         break;
                                     case 5:
-                                        if (listCombo2.Contains(new List<int>() { k, lstCombo4New[i][1] + m }) == false)
+                                        if (listCombo2.Exists(c => c[0] == k && c[1] == lstCombo4New[i][1] + m) == false)
                                         {
                                             listCombo2.Add(new List<int>() { k, lstCombo4New[i][1] + m });
                                         }
                                         break;
                                     case 7:
-                                        if (listCombo3.Contains(new List<int>() { k, lstCombo4New[i][1] + m }) == false)
+                                        if (listCombo3.Exists(c => c[0] == k && c[1] == lstCombo4New[i][1] + m) == false)
                                         {
                                             listCombo3.Add(new List<int>() { k, lstCombo4New[i][1] + m });
                                         }
                                         break;
                                     case 9:
-                                        // The duplicate test on this line builds its pair from
-                                        // lstCombo4New[i][0] + m, while the Add below uses
-                                        // lstCombo4New[i][1] + m.
-                                        if (listCombo4.Contains(new List<int>() { k, lstCombo4New[i][0] + m }) == false)
+                                        if (listCombo4.Exists(c => c[0] == k && c[1] == lstCombo4New[i][1] + m) == false)
                                         {
                                             listCombo4.Add(new List<int>() { k, lstCombo4New[i][1] + m });
                                         }

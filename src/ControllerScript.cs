@@ -877,8 +877,8 @@ public class ControllerScript : MonoBehaviour
                             // A cell whose sprite child was already destroyed by a crossing column
                             // is skipped. This check uses the child count, not the code, because
                             // Destroy takes effect at the end of the frame and the count can still
-                            // include the child.
-                            if (objBlock[i][j].transform.childCount > 0)
+                            // include the child. A combo cell the column already queued is skipped too.
+                            if (objBlock[i][j].transform.childCount > 0 && !listCombo.Exists(c => c[0] == i && c[1] == j))
                             {
                                 if (objArray[i][j] == 4)
                                 {

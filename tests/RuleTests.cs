@@ -32,6 +32,14 @@ public class RuleTests : GameTest
     }
 
     [Fact]
+    public void Classic_AComboBlockWhereTwoClearedLinesCrossBlastsOnceAndPlayGoesOn()
+    {
+        Start(With(Blocks("", Line(9, 0, 7)), Blocks("", Enumerable.Range(0, 8).Select(r => (r, 9)).ToArray()), Saved("objArray99", 5), Saved("colorArray99", 2), Singles, Saved("block1", 5)));
+        Do("tap Classic", "drag 0 8 8", "wait 3", "drag 1 0 0");
+        Assert.Equal(("1000000000", "0000000015", 44), (Row(0), Row(8), StaticScript.scoreClassic));
+    }
+
+    [Fact]
     public void Classic_WithOneCellOpenOnlyTheOneSquarePieceFitsAndTheGameGoesOn()
     {
         var open = Enumerable.Range(0, 10).SelectMany(r => Line(r, 0, 9)).Where(c => c != (9, 9)).ToArray();
