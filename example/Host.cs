@@ -1,6 +1,7 @@
 // The engine's part at run time: starts the game in SceneMenu, runs frames on the game clock,
 // passes on taps and drags, and shows the screen as text.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -68,10 +69,10 @@ public static class Host
         return true;
     }
 
-    /// <summary>Presses the active, interactable button of that name.</summary>
+    /// <summary>Presses the interactable button of that name in the topmost shown panel.</summary>
     public static bool Tap(string name)
     {
-        Button button = Engine.Objects().Where(g => g.name == name && g.activeInHierarchy).Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null);
+        Button button = Buttons().FirstOrDefault(b => b.name == name);
         if (button == null || !button.interactable)
         {
             return false;
@@ -113,6 +114,19 @@ public static class Host
         return true;
     }
 
+    /// <summary>The active buttons a tap can reach: those inside the topmost shown panel, the canvas's
+    /// last active child that holds a button or a picture (later children are drawn on top).</summary>
+    static IEnumerable<Button> Buttons()
+    {
+        Transform canvas = Engine.Objects().First(g => g.GetComponent<Canvas>() != null && g.activeInHierarchy).transform;
+        GameObject top = Enumerable.Range(0, canvas.childCount).Select(i => canvas.GetChild(i).gameObject)
+            .LastOrDefault(g => g.activeInHierarchy && Under(g).Any(c => c.GetComponent<Button>() != null || c.GetComponent<Image>() != null));
+        return top == null ? Enumerable.Empty<Button>() : Under(top).Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Button>()).Where(b => b != null);
+    }
+
+    static IEnumerable<GameObject> Under(GameObject go) =>
+        Enumerable.Range(0, go.transform.childCount).SelectMany(i => Under(go.transform.GetChild(i).gameObject)).Prepend(go);
+
     public static GameObject TrayPiece(int slot) => Engine.Objects().FirstOrDefault(g =>
         g.activeInHierarchy && g.GetComponent<DragingScrpit>() != null && Math.Abs(g.transform.position.x - slotX[slot]) < 0.01f && g.transform.position.y < -3.9f);
 
@@ -141,7 +155,7 @@ public static class Host
         s.Append("panels: " + string.Join(" ", active.Where(g => g.transform.parent?.GetComponent<Canvas>() != null && g.name != "HUD")
             .Select(g => g.name)) + "\n");
         s.Append("pictures: " + string.Join("  ", active.Where(g => g.GetComponent<Image>()?.sprite != null).Select(g => g.name + "=" + g.GetComponent<Image>().sprite)) + "\n");
-        s.Append("buttons: " + string.Join(" ", active.Where(g => g.GetComponent<Button>() != null).Select(g => g.name + (g.GetComponent<Button>().interactable ? "" : "(off)"))) + "\n");
+        s.Append("buttons: " + string.Join(" ", Buttons().Select(b => b.name + (b.interactable ? "" : "(off)"))) + "\n");
         return s.ToString();
     }
 

@@ -163,6 +163,8 @@ public class JobTests : GameTest
         Do("tap AskShopClose", "wait 4");
         Assert.NotNull(Find("GameOver"));
         Assert.Equal(("42", "50"), (Label("FinalScore"), Label("FinalBest")));
+        Assert.Contains("buttons: OverReplay OverShare OverRate OverLeaderboard\n", Host.Show());
+        Assert.False(Host.Tap("Pause"));
         Assert.Equal((0, 3), (PlayerPrefs.GetInt("objArray00"), PlayerPrefs.GetInt("countreset")));
     }
 
@@ -218,7 +220,7 @@ public class JobTests : GameTest
     public void SaveAndResume_RestoresBoardTrayAndScoreAfterARestart()
     {
         Start(NoTutorial);
-        Do("tap Challenge", "drag 0 4 4", "tap Change");
+        Do("tap Challenge", "drag 0 4 4", "tap Change", "tap CloseVideo");
         string board = string.Concat(Enumerable.Range(0, 10).Select(Row));
         string[] tray = Tray();
         int score = StaticScript.scoreChallenge, target = StaticScript.typeTarget;
@@ -297,7 +299,8 @@ public class JobTests : GameTest
         Do("tap Challenge");
         Assert.Equal("TutorialA2", Find("Tutorial0").GetComponent<Image>().sprite.name);
         Assert.Equal("Target4", Find("Target").GetComponent<Image>().sprite.name);
-        Do("tap Pause");
+        Assert.False(Host.Tap("Pause"));
+        Do("drag 0 3 4", "drag 0 1 4", "wait 3", "tap GotIt", "tap Pause");
         Assert.Equal(1f, Find("Resume").transform.localScale.x, 3);
         Do("tap Resume");
         Assert.Null(Find("PausePanel"));
