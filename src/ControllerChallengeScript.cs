@@ -389,7 +389,8 @@ public partial class ControllerChallengeScript : MonoBehaviour
 
 		for (int i = 0; i < 10; i++) {
 			for (int j = 0; j < 10; j++) {
-				PlayerPrefs.SetInt ("CobjArray" + i + j, objArray [i][j]);
+				// A cell being cleared loses its colour before its code, and is saved empty.
+				PlayerPrefs.SetInt ("CobjArray" + i + j, colorArray [i][j] == -1 ? 0 : objArray [i][j]);
 				PlayerPrefs.SetInt ("CcolorArray" + i + j, colorArray [i][j]);
 			}
 		}

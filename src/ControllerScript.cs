@@ -407,7 +407,10 @@ public class ControllerScript : MonoBehaviour
         {
             for (int j = 0; j < 10; j++)
             {
-                PlayerPrefs.SetInt("objArray" + i + j, objArray[i][j]);
+                // A save during a clear keeps none of its marks: a cell already cleared (colour -1)
+                // is saved empty, a marked block (2, 4, 6, 8, 10) as the block it was.
+                int code = colorArray[i][j] == -1 ? 0 : objArray[i][j];
+                PlayerPrefs.SetInt("objArray" + i + j, code > 0 && code % 2 == 0 ? code - 1 : code);
                 PlayerPrefs.SetInt("colorArray" + i + j, colorArray[i][j]);
             }
         }

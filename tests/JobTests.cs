@@ -231,6 +231,19 @@ public class JobTests : GameTest
         Assert.Equal(tray, Tray());
         Assert.Equal((score, target, 2), (StaticScript.scoreChallenge, StaticScript.typeTarget, StaticScript.countChangeChallenge));
         Assert.Equal(score.ToString(), Label("Score"));
+        // A quit while a clear runs saves a board that loads again, in both modes.
+        var square = Enumerable.Range(0, 4).SelectMany(r => Line(r, 0, 3)).Where(c => c != (3, 3)).ToArray();
+        foreach (var (mode, saved, row, col, seconds) in new[] { ("Classic", Blocks("", Line(0, 0, 8)), 0, 9, 0.5f), ("Challenge", Blocks("C", square), 3, 3, 0.9f) })
+        {
+            Start(With(saved, NoTutorial, new[] { ("typetarget", 3), ("block1", 0), ("Cblock1", 0) }));
+            Do("tap " + mode);
+            Host.Drag(0, row, col);
+            Engine.Run(seconds);
+            Host.Tap("Pause");
+            Do("tap Home", "tap " + mode);
+            Assert.Contains(Tray(), t => t != null);
+            Assert.All(Host.Board, r => Assert.All(r, v => Assert.InRange(v, 0, 1)));
+        }
     }
 
     [Fact]
