@@ -156,8 +156,10 @@ public partial class ControllerChallengeScript : MonoBehaviour
                     // cell.
                     StaticScript.AddSound(9);
                     // The cell is set to 0 before the scans, so the row and column passes do not
-                    // meet this cell again as case 5 and queue it a second time.
+                    // meet this cell again as case 5 and queue it a second time; a blast earlier
+                    // in this wave that queued it for the next one is undone.
                     objArray[lstCombo2New[i][0]][lstCombo2New[i][1]] = 0;
+                    listCombo2.RemoveAll(c => c[0] == lstCombo2New[i][0] && c[1] == lstCombo2New[i][1]);
                     GameObject eff3 = Instantiate(prefEffEatItem, objBlock[lstCombo2New[i][0]][lstCombo2New[i][1]].transform.position, Quaternion.identity);
                     eff3.transform.parent = objAllEffect.transform;
                     ParticleSystem.MainModule eff3P = eff3.GetComponent<ParticleSystem>().main;
@@ -379,6 +381,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
                     // board are skipped.
                     StaticScript.AddSound(10);
                     objArray[lstCombo3New[i][0]][lstCombo3New[i][1]] = 0;
+                    listCombo3.RemoveAll(c => c[0] == lstCombo3New[i][0] && c[1] == lstCombo3New[i][1]);
                     GameObject eff3 = Instantiate(prefEffEatItem, objBlock[lstCombo3New[i][0]][lstCombo3New[i][1]].transform.position, Quaternion.identity);
                     eff3.transform.parent = objAllEffect.transform;
                     ParticleSystem.MainModule eff3P = eff3.GetComponent<ParticleSystem>().main;
@@ -494,6 +497,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
                     // (centre column ±1). A band that would fall off the board is skipped.
                     StaticScript.AddSound(11);
                     objArray[lstCombo4New[i][0]][lstCombo4New[i][1]] = 0;
+                    listCombo4.RemoveAll(c => c[0] == lstCombo4New[i][0] && c[1] == lstCombo4New[i][1]);
                     GameObject eff3 = Instantiate(prefEffEatItem, objBlock[lstCombo4New[i][0]][lstCombo4New[i][1]].transform.position, Quaternion.identity);
                     eff3.transform.parent = objAllEffect.transform;
                     ParticleSystem.MainModule eff3P = eff3.GetComponent<ParticleSystem>().main;

@@ -93,6 +93,10 @@ public class JobTests : GameTest
         Assert.NotEqual(3, StaticScript.typeTarget);
         Assert.Equal("Target" + StaticScript.typeTarget, Find("Target").GetComponent<Image>().sprite.name);
         Assert.Equal(3, Tray().Count(t => t != null));
+        // Three combo blocks in a row, one of them in the target: each blasts once (four effects each).
+        Start(With(Blocks("C", square), Blocks("C", (0, 5), (0, 7)), NoTutorial, new[] { ("CobjArray00", 5), ("CobjArray05", 5), ("CobjArray07", 5), ("typetarget", 3), ("Cblock1", 0) }));
+        Do("tap Challenge", "drag 0 3 3", "wait 6");
+        Assert.Equal(12, Engine.Objects().Count(g => g.name.StartsWith("EatItem24")));
     }
 
     [Fact]
