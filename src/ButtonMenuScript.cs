@@ -50,7 +50,7 @@ public class ButtonMenuScript : MonoBehaviour
     System.Collections.IEnumerator LoadScene(string sceneName)
     {
         async = SceneManager.LoadSceneAsync(sceneName);
-        yield return new WaitUntil(() => !async.isDone);
+        yield return new WaitUntil(() => async.isDone);
     }
 
     public void ButtonSound()
@@ -100,8 +100,7 @@ public class ButtonMenuScript : MonoBehaviour
             objShop.transform.GetChild(0).GetChild(7).gameObject.SetActive(false);
         }
         StaticScript.AddSound(18);
-        // Opening scales shop children 0 to 8 up to full size, while closing shrinks only 0 to 7,
-        // so child 8 keeps its scale between openings.
+        // Opening scales shop children 0 to 8 up to full size, and closing shrinks them again.
         for (int a = 0; a < 9; a++)
         {
             iTween.ScaleTo(objShop.transform.GetChild(0).GetChild(a).gameObject, Vector3.one, 0.5f);
@@ -111,7 +110,7 @@ public class ButtonMenuScript : MonoBehaviour
     public void ButtonShopClose()
     {
         StaticScript.AddSound(2);
-        for (int a = 0; a < 8; a++)
+        for (int a = 0; a < 9; a++)
         {
             iTween.ScaleTo(objShop.transform.GetChild(0).GetChild(a).gameObject,
                 Vector3.zero, 0.1f);

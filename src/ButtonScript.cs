@@ -620,7 +620,7 @@ public class ButtonScript : MonoBehaviour
     {
         StaticScript.AddSound(2);
         cvShop.GetComponent<Animator>().SetTrigger("isHide");
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < 9; i++)
         {
             iTween.ScaleTo(cvShop.transform.GetChild(0).GetChild(i).gameObject, Vector3.zero, 0.2f);
         }
