@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -8,9 +7,9 @@ public partial class ControllerChallengeScript : MonoBehaviour
 {
 	private void addScore()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.effectHeart2, new Vector3(this.posStar.position.x, this.posStar.position.y), Quaternion.identity);
-		gameObject.transform.parent = this.objAllEffect.transform;
-		UnityEngine.Object.Destroy(gameObject, 4f);
+		GameObject heart2 = Instantiate(effectHeart2, new Vector3(posStar.position.x, posStar.position.y), Quaternion.identity);
+		heart2.transform.parent = objAllEffect.transform;
+		Destroy(heart2, 4f);
 		StaticScript.AddSound(3);
 	}
 
@@ -21,14 +20,14 @@ public partial class ControllerChallengeScript : MonoBehaviour
 			StaticScript.AddSound(16);
 			StaticScript.countChangeChallenge++;
 			PlayerPrefs.SetInt("countresetC", StaticScript.countChangeChallenge);
-			this.txtChange.text = StaticScript.countChangeChallenge.ToString();
+			txtChange.text = StaticScript.countChangeChallenge.ToString();
 			if (StaticScript.countChangeChallenge == 5)
 			{
-				this.txtMax.SetActive(true);
+				txtMax.SetActive(true);
 			}
 			else
 			{
-				this.txtMax.SetActive(false);
+				txtMax.SetActive(false);
 			}
 		}
 	}
@@ -40,55 +39,48 @@ public partial class ControllerChallengeScript : MonoBehaviour
 	/// </summary>
 	public void CheckGameOver(bool isOpen = false)
 	{
-		bool flag = true;
-		if (this.CheckDead(ControllerChallengeScript.posBlockInScene[0]))
+		bool gameOver = true;
+		if (CheckDead(posBlockInScene[0]))
 		{
-			flag = false;
-			if (this.listBlockInScene[0].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GroupBlockOverAnimation"))
+			gameOver = false;
+			if (listBlockInScene[0].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GroupBlockOverAnimation"))
 			{
-				this.listBlockInScene[0].GetComponent<Animator>().SetTrigger("isDefault");
+				listBlockInScene[0].GetComponent<Animator>().SetTrigger("isDefault");
 			}
 		}
-		else if (!this.listBlockInScene[0].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GroupBlockOverAnimation"))
+		else if (!listBlockInScene[0].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GroupBlockOverAnimation"))
 		{
-			this.listBlockInScene[0].GetComponent<Animator>().SetTrigger("isOver");
+			listBlockInScene[0].GetComponent<Animator>().SetTrigger("isOver");
 		}
-		if (this.CheckDead(ControllerChallengeScript.posBlockInScene[1]))
+		if (CheckDead(posBlockInScene[1]))
 		{
-			flag = false;
-			if (this.listBlockInScene[1].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GroupBlockOverAnimation"))
+			gameOver = false;
+			if (listBlockInScene[1].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GroupBlockOverAnimation"))
 			{
-				this.listBlockInScene[1].GetComponent<Animator>().SetTrigger("isDefault");
+				listBlockInScene[1].GetComponent<Animator>().SetTrigger("isDefault");
 			}
 		}
-		else if (!this.listBlockInScene[1].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GroupBlockOverAnimation"))
+		else if (!listBlockInScene[1].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GroupBlockOverAnimation"))
 		{
-			this.listBlockInScene[1].GetComponent<Animator>().SetTrigger("isOver");
+			listBlockInScene[1].GetComponent<Animator>().SetTrigger("isOver");
 		}
-		if (this.CheckDead(ControllerChallengeScript.posBlockInScene[2]))
+		if (CheckDead(posBlockInScene[2]))
 		{
-			flag = false;
-			if (this.listBlockInScene[2].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GroupBlockOverAnimation"))
+			gameOver = false;
+			if (listBlockInScene[2].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GroupBlockOverAnimation"))
 			{
-				this.listBlockInScene[2].GetComponent<Animator>().SetTrigger("isDefault");
+				listBlockInScene[2].GetComponent<Animator>().SetTrigger("isDefault");
 			}
 		}
-		else if (!this.listBlockInScene[2].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GroupBlockOverAnimation"))
+		else if (!listBlockInScene[2].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GroupBlockOverAnimation"))
 		{
-			this.listBlockInScene[2].GetComponent<Animator>().SetTrigger("isOver");
+			listBlockInScene[2].GetComponent<Animator>().SetTrigger("isOver");
 		}
 		// Game over needs both conditions: no offered piece fits anywhere, and the change counter
 		// is at zero. While changes remain, the player can still swap pieces, so play continues.
-		if (flag && StaticScript.countChangeChallenge == 0)
+		if (gameOver && StaticScript.countChangeChallenge == 0)
 		{
-			UnityEngine.Debug.Log(string.Concat(new object[]
-			{
-				StaticScript.countPopupAddChange,
-				"-",
-				StaticScript.countShowPopupAddChange,
-				"-",
-				StaticScript.isEnableDeadVideo
-			}));
+			Debug.Log(StaticScript.countPopupAddChange + "-" + StaticScript.countShowPopupAddChange + "-" + StaticScript.isEnableDeadVideo);
 			// The ad offer is shown at most once per run: isEnableDeadVideoC is set when it is
 			// shown and is only reset in OnGameOver. Without a loaded ad, the flow falls straight
 			// to the wand or shop choice.
@@ -103,7 +95,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 					StaticScript.countPopupAddChange = 0;
 					// N is drawn without replacement, so each value in the list is used once
 					// before the list is refilled.
-					int index = UnityEngine.Random.Range(0, StaticScript.lstShowPopupAddChange.Count);
+					int index = Random.Range(0, StaticScript.lstShowPopupAddChange.Count);
 					StaticScript.countShowPopupAddChange = StaticScript.lstShowPopupAddChange[index];
 					StaticScript.lstShowPopupAddChange.RemoveAt(index);
 					if (StaticScript.lstShowPopupAddChange.Count == 0)
@@ -114,61 +106,61 @@ public partial class ControllerChallengeScript : MonoBehaviour
 						// values would loop forever.
 						while (StaticScript.lstShowPopupAddChange.Count < 3)
 						{
-							UnityEngine.Debug.Log("a");
-							int num = UnityEngine.Random.Range(1, 4);
-							if (!StaticScript.lstShowPopupAddChange.Contains(num))
+							Debug.Log("a");
+							int interval = Random.Range(1, 4);
+							if (!StaticScript.lstShowPopupAddChange.Contains(interval))
 							{
-								StaticScript.lstShowPopupAddChange.Add(num);
+								StaticScript.lstShowPopupAddChange.Add(interval);
 							}
-							UnityEngine.Debug.Log("b");
+							Debug.Log("b");
 						}
 					}
 					// The flag is persisted so that reloading a saved run cannot offer the ad a
 					// second time.
 					PlayerPrefs.SetInt("deadvideoC", 1);
 					StaticScript.isEnableDeadVideoC = true;
-					this.panelAds.SetActive(true);
+					panelAds.SetActive(true);
 				}
-				else if (!this.isUseWand)
+				else if (!isUseWand)
 				{
 					if (StaticScript.countWand > 0)
 					{
-						this.panelWand.SetActive(true);
+						panelWand.SetActive(true);
 					}
 					else
 					{
-						this.panelAskShop.SetActive(true);
+						panelAskShop.SetActive(true);
 					}
 				}
 				else
 				{
-					base.StartCoroutine(this.OnGameOver());
+					StartCoroutine(OnGameOver());
 				}
 			}
-			else if (!this.isUseWand)
+			else if (!isUseWand)
 			{
 				if (StaticScript.countWand > 0)
 				{
-					this.panelWand.SetActive(true);
+					panelWand.SetActive(true);
 				}
 				else
 				{
-					this.panelAskShop.SetActive(true);
+					panelAskShop.SetActive(true);
 				}
 			}
 			else
 			{
-				base.StartCoroutine(this.OnGameOver());
+				StartCoroutine(OnGameOver());
 			}
 		}
 		else
 		{
 			// The board is still playable, so the calculation lock is released here. On the
 			// game-over path it stays set, and input stays blocked behind the panels.
-			this.isCalculate = false;
+			isCalculate = false;
 			if (isOpen)
 			{
-				base.Invoke("OnStartAnimation", 0.1f);
+				Invoke("OnStartAnimation", 0.1f);
 			}
 		}
 	}
@@ -186,9 +178,9 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 10; j++)
 			{
-				if (this.objBlock[i][j].transform.childCount > 0)
+				if (objBlock[i][j].transform.childCount > 0)
 				{
-					this.objBlock[i][j].transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = this.sprOver;
+					objBlock[i][j].transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = sprOver;
 					yield return new WaitForSeconds(0.01f);
 				}
 			}
@@ -196,8 +188,8 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 		// The default format gives "1,234", and commas are swapped for dots, so the value shows as
 		// "1.234".
-		this.txtScoreDead.text = StaticScript.scoreChallenge.ToString("#,##0").Replace(',', '.');
-		this.txtHighDead.text = StaticScript.bestChallenge.ToString("#,##0").Replace(',', '.');
+		txtScoreDead.text = StaticScript.scoreChallenge.ToString("#,##0").Replace(',', '.');
+		txtHighDead.text = StaticScript.bestChallenge.ToString("#,##0").Replace(',', '.');
 		StaticScript.isEnableDeadVideoC = false;
 		StaticScript.isEnableVideo10C = false;
 		StaticScript.isEnableVideo32C = false;
@@ -230,13 +222,12 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		// "rate" preference is set to something other than 0.
 		if (PlayerPrefs.GetInt("rate") == 0 && StaticScript.countRate % 3 == 0)
 		{
-			this.cvRate.SetActive(true);
+			cvRate.SetActive(true);
 		}
 		else
 		{
-			this.cvGameOver.SetActive(true);
+			cvGameOver.SetActive(true);
 		}
-		yield break;
 	}
 
 	/// <summary>
@@ -247,8 +238,8 @@ public partial class ControllerChallengeScript : MonoBehaviour
 	{
 		// isPlay is held true during the animation and released only after the re-check.
 		StaticScript.isPlay = true;
-		this.txtWand.text = StaticScript.countWand.ToString();
-		this.isUseWand = true;
+		txtWand.text = StaticScript.countWand.ToString();
+		isUseWand = true;
 		// Persisted so a resumed run knows the wand has already been used.
 		PlayerPrefs.SetInt("Cusewand", 1);
 		for (int i = 0; i < 10; i++)
@@ -257,27 +248,26 @@ public partial class ControllerChallengeScript : MonoBehaviour
 			{
 				// Every cell becomes empty here, so every cell collider is enabled again for
 				// placing pieces.
-				this.objBlock[i][j].GetComponent<BoxCollider2D>().enabled = true;
-				if (ControllerChallengeScript.objArray[i][j] != 0)
+				objBlock[i][j].GetComponent<BoxCollider2D>().enabled = true;
+				if (objArray[i][j] != 0)
 				{
-					for (int k = this.objBlock[i][j].transform.childCount - 1; k >= 0; k--)
+					for (int k = objBlock[i][j].transform.childCount - 1; k >= 0; k--)
 					{
-						iTween.ScaleTo(this.objBlock[i][j].transform.GetChild(k).gameObject, Vector3.zero, 0.3f);
-						UnityEngine.Object.Destroy(this.objBlock[i][j].transform.GetChild(k).gameObject, 0.3f);
+						iTween.ScaleTo(objBlock[i][j].transform.GetChild(k).gameObject, Vector3.zero, 0.3f);
+						Destroy(objBlock[i][j].transform.GetChild(k).gameObject, 0.3f);
 					}
 					StaticScript.AddSound(15);
 					yield return new WaitForSeconds(0.05f);
 				}
-				ControllerChallengeScript.objArray[i][j] = 0;
-				ControllerChallengeScript.colorArray[i][j] = -1;
+				objArray[i][j] = 0;
+				colorArray[i][j] = -1;
 			}
 		}
 		yield return new WaitForSeconds(0.3f);
 		// After the wipe every shape fits, so this mainly resets the pieces' greyed animations and
 		// clears isCalculate.
-		this.CheckGameOver(false);
+		CheckGameOver(false);
 		StaticScript.isPlay = false;
-		yield break;
 	}
 
 	/// <summary>
@@ -286,15 +276,15 @@ public partial class ControllerChallengeScript : MonoBehaviour
 	/// </summary>
 	public void EnableHammer()
 	{
-		this.btnChange.interactable = false;
+		btnChange.interactable = false;
 		for (int i = 0; i < 3; i++)
 		{
-			this.listBlockInScene[i].GetComponent<BoxCollider2D>().enabled = false;
-			this.btnChange.transform.GetChild(0).GetComponent<Image>().color = new Color(1f, 1f, 1f, 0.5f);
-			this.listBlockInScene[i].GetComponent<Animator>().enabled = false;
-			for (int j = 0; j < this.listBlockInScene[i].transform.childCount; j++)
+			listBlockInScene[i].GetComponent<BoxCollider2D>().enabled = false;
+			btnChange.transform.GetChild(0).GetComponent<Image>().color = new Color(1f, 1f, 1f, 0.5f);
+			listBlockInScene[i].GetComponent<Animator>().enabled = false;
+			for (int j = 0; j < listBlockInScene[i].transform.childCount; j++)
 			{
-				this.listBlockInScene[i].transform.GetChild(j).GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0.5f);
+				listBlockInScene[i].transform.GetChild(j).GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0.5f);
 			}
 		}
 		for (int k = 0; k < 10; k++)
@@ -302,13 +292,13 @@ public partial class ControllerChallengeScript : MonoBehaviour
 			for (int l = 0; l < 10; l++)
 			{
 				// This is the opposite of normal play, where only empty cells take input.
-				if (ControllerChallengeScript.objArray[k][l] != 0)
+				if (objArray[k][l] != 0)
 				{
-					this.objBlock[k][l].GetComponent<BoxCollider2D>().enabled = true;
+					objBlock[k][l].GetComponent<BoxCollider2D>().enabled = true;
 				}
 				else
 				{
-					this.objBlock[k][l].GetComponent<BoxCollider2D>().enabled = false;
+					objBlock[k][l].GetComponent<BoxCollider2D>().enabled = false;
 				}
 			}
 		}
@@ -319,24 +309,24 @@ public partial class ControllerChallengeScript : MonoBehaviour
 	/// </summary>
 	public void DisableHammer()
 	{
-		this.btnChange.interactable = true;
-		this.btnChange.transform.GetChild(0).GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
+		btnChange.interactable = true;
+		btnChange.transform.GetChild(0).GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
 		for (int i = 0; i < 3; i++)
 		{
-			this.listBlockInScene[i].GetComponent<BoxCollider2D>().enabled = true;
-			this.listBlockInScene[i].GetComponent<Animator>().enabled = true;
+			listBlockInScene[i].GetComponent<BoxCollider2D>().enabled = true;
+			listBlockInScene[i].GetComponent<Animator>().enabled = true;
 		}
 		for (int j = 0; j < 10; j++)
 		{
 			for (int k = 0; k < 10; k++)
 			{
-				if (ControllerChallengeScript.objArray[j][k] != 0)
+				if (objArray[j][k] != 0)
 				{
-					this.objBlock[j][k].GetComponent<BoxCollider2D>().enabled = false;
+					objBlock[j][k].GetComponent<BoxCollider2D>().enabled = false;
 				}
 				else
 				{
-					this.objBlock[j][k].GetComponent<BoxCollider2D>().enabled = true;
+					objBlock[j][k].GetComponent<BoxCollider2D>().enabled = true;
 				}
 			}
 		}
@@ -348,18 +338,18 @@ public partial class ControllerChallengeScript : MonoBehaviour
 	/// </summary>
 	public void UsedHammer(int x, int y)
 	{
-		base.StartCoroutine(this.StartCheckBlockInScene(string.Empty, true, x, y));
+		StartCoroutine(StartCheckBlockInScene(string.Empty, true, x, y));
 		StaticScript.countHammer--;
 		PlayerPrefs.SetInt("hammer", StaticScript.countHammer);
-		this.txtHammer.text = StaticScript.countHammer.ToString();
+		txtHammer.text = StaticScript.countHammer.ToString();
 		StaticScript.isUseHammer = false;
-		this.btnHammer.GetComponent<Animator>().SetTrigger("isDefault");
+		btnHammer.GetComponent<Animator>().SetTrigger("isDefault");
 	}
 
 	public void UpdateUIHammerWand()
 	{
-		this.txtHammer.text = StaticScript.countHammer.ToString();
-		this.txtWand.text = StaticScript.countWand.ToString();
+		txtHammer.text = StaticScript.countHammer.ToString();
+		txtWand.text = StaticScript.countWand.ToString();
 	}
 
 	/// <summary>
@@ -376,103 +366,103 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		switch (typeBlock)
 		{
 		case 0:
-			result = this.Block1();
+			result = Block1();
 			break;
 		case 1:
-			result = this.Block21();
+			result = Block21();
 			break;
 		case 2:
-			result = this.Block22();
+			result = Block22();
 			break;
 		case 3:
-			result = this.Block31();
+			result = Block31();
 			break;
 		case 4:
-			result = this.Block32();
+			result = Block32();
 			break;
 		case 5:
-			result = this.Block33();
+			result = Block33();
 			break;
 		case 6:
-			result = this.Block34();
+			result = Block34();
 			break;
 		case 7:
-			result = this.Block35();
+			result = Block35();
 			break;
 		case 8:
-			result = this.Block36();
+			result = Block36();
 			break;
 		case 9:
-			result = this.Block41();
+			result = Block41();
 			break;
 		case 10:
-			result = this.Block42();
+			result = Block42();
 			break;
 		case 11:
-			result = this.Block43();
+			result = Block43();
 			break;
 		case 12:
-			result = this.Block44();
+			result = Block44();
 			break;
 		case 13:
-			result = this.Block45();
+			result = Block45();
 			break;
 		case 14:
-			result = this.Block46();
+			result = Block46();
 			break;
 		case 15:
-			result = this.Block47();
+			result = Block47();
 			break;
 		case 16:
-			result = this.Block48();
+			result = Block48();
 			break;
 		case 17:
-			result = this.Block49();
+			result = Block49();
 			break;
 		case 18:
-			result = this.Block410();
+			result = Block410();
 			break;
 		case 19:
-			result = this.Block411();
+			result = Block411();
 			break;
 		case 20:
-			result = this.Block412();
+			result = Block412();
 			break;
 		case 21:
-			result = this.Block413();
+			result = Block413();
 			break;
 		case 22:
-			result = this.Block414();
+			result = Block414();
 			break;
 		case 23:
-			result = this.Block415();
+			result = Block415();
 			break;
 		case 24:
-			result = this.Block416();
+			result = Block416();
 			break;
 		case 25:
-			result = this.Block417();
+			result = Block417();
 			break;
 		case 26:
-			result = this.Block418();
+			result = Block418();
 			break;
 		case 27:
-			result = this.Block419();
+			result = Block419();
 			break;
 		case 28:
-			result = this.Block51();
+			result = Block51();
 			break;
 		case 29:
-			result = this.Block52();
+			result = Block52();
 			break;
 		case 30:
-			result = this.Block53();
+			result = Block53();
 			break;
 		case 31:
-			result = this.Block54();
+			result = Block54();
 			break;
 		case 32:
-			result = this.Block9();
+			result = Block9();
 			break;
 		}
 		return result;
@@ -487,7 +477,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 10; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0)
+				if (objArray[i][j] == 0)
 				{
 					return true;
 				}
@@ -502,7 +492,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 9; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0 && ControllerChallengeScript.objArray[i][j + 1] == 0)
+				if (objArray[i][j] == 0 && objArray[i][j + 1] == 0)
 				{
 					return true;
 				}
@@ -517,7 +507,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 10; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0 && ControllerChallengeScript.objArray[i + 1][j] == 0)
+				if (objArray[i][j] == 0 && objArray[i + 1][j] == 0)
 				{
 					return true;
 				}
@@ -532,7 +522,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 8; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0 && ControllerChallengeScript.objArray[i][j + 1] == 0 && ControllerChallengeScript.objArray[i][j + 2] == 0)
+				if (objArray[i][j] == 0 && objArray[i][j + 1] == 0 && objArray[i][j + 2] == 0)
 				{
 					return true;
 				}
@@ -547,7 +537,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 10; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0 && ControllerChallengeScript.objArray[i + 1][j] == 0 && ControllerChallengeScript.objArray[i + 2][j] == 0)
+				if (objArray[i][j] == 0 && objArray[i + 1][j] == 0 && objArray[i + 2][j] == 0)
 				{
 					return true;
 				}
@@ -562,7 +552,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 9; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0 && ControllerChallengeScript.objArray[i][j + 1] == 0 && ControllerChallengeScript.objArray[i + 1][j] == 0)
+				if (objArray[i][j] == 0 && objArray[i][j + 1] == 0 && objArray[i + 1][j] == 0)
 				{
 					return true;
 				}
@@ -577,7 +567,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 9; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0 && ControllerChallengeScript.objArray[i][j + 1] == 0 && ControllerChallengeScript.objArray[i + 1][j + 1] == 0)
+				if (objArray[i][j] == 0 && objArray[i][j + 1] == 0 && objArray[i + 1][j + 1] == 0)
 				{
 					return true;
 				}
@@ -592,7 +582,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 9; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0 && ControllerChallengeScript.objArray[i + 1][j] == 0 && ControllerChallengeScript.objArray[i + 1][j + 1] == 0)
+				if (objArray[i][j] == 0 && objArray[i + 1][j] == 0 && objArray[i + 1][j + 1] == 0)
 				{
 					return true;
 				}
@@ -611,7 +601,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 9; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j + 1] == 0 && ControllerChallengeScript.objArray[i + 1][j] == 0 && ControllerChallengeScript.objArray[i + 1][j + 1] == 0)
+				if (objArray[i][j + 1] == 0 && objArray[i + 1][j] == 0 && objArray[i + 1][j + 1] == 0)
 				{
 					return true;
 				}
@@ -626,7 +616,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 10; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0 && ControllerChallengeScript.objArray[i + 1][j] == 0 && ControllerChallengeScript.objArray[i + 2][j] == 0 && ControllerChallengeScript.objArray[i + 3][j] == 0)
+				if (objArray[i][j] == 0 && objArray[i + 1][j] == 0 && objArray[i + 2][j] == 0 && objArray[i + 3][j] == 0)
 				{
 					return true;
 				}
@@ -641,7 +631,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 7; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0 && ControllerChallengeScript.objArray[i][j + 1] == 0 && ControllerChallengeScript.objArray[i][j + 2] == 0 && ControllerChallengeScript.objArray[i][j + 3] == 0)
+				if (objArray[i][j] == 0 && objArray[i][j + 1] == 0 && objArray[i][j + 2] == 0 && objArray[i][j + 3] == 0)
 				{
 					return true;
 				}
@@ -656,7 +646,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 9; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0 && ControllerChallengeScript.objArray[i][j + 1] == 0 && ControllerChallengeScript.objArray[i + 1][j] == 0 && ControllerChallengeScript.objArray[i + 1][j + 1] == 0)
+				if (objArray[i][j] == 0 && objArray[i][j + 1] == 0 && objArray[i + 1][j] == 0 && objArray[i + 1][j + 1] == 0)
 				{
 					return true;
 				}
@@ -671,7 +661,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 8; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0 && ControllerChallengeScript.objArray[i + 1][j] == 0 && ControllerChallengeScript.objArray[i + 1][j + 1] == 0 && ControllerChallengeScript.objArray[i + 1][j + 2] == 0)
+				if (objArray[i][j] == 0 && objArray[i + 1][j] == 0 && objArray[i + 1][j + 1] == 0 && objArray[i + 1][j + 2] == 0)
 				{
 					return true;
 				}
@@ -686,7 +676,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 8; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j + 1] == 0 && ControllerChallengeScript.objArray[i + 1][j] == 0 && ControllerChallengeScript.objArray[i + 1][j + 1] == 0 && ControllerChallengeScript.objArray[i + 1][j + 2] == 0)
+				if (objArray[i][j + 1] == 0 && objArray[i + 1][j] == 0 && objArray[i + 1][j + 1] == 0 && objArray[i + 1][j + 2] == 0)
 				{
 					return true;
 				}
@@ -701,7 +691,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 8; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j + 2] == 0 && ControllerChallengeScript.objArray[i + 1][j] == 0 && ControllerChallengeScript.objArray[i + 1][j + 1] == 0 && ControllerChallengeScript.objArray[i + 1][j + 2] == 0)
+				if (objArray[i][j + 2] == 0 && objArray[i + 1][j] == 0 && objArray[i + 1][j + 1] == 0 && objArray[i + 1][j + 2] == 0)
 				{
 					return true;
 				}
@@ -716,7 +706,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 8; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0 && ControllerChallengeScript.objArray[i][j + 1] == 0 && ControllerChallengeScript.objArray[i][j + 2] == 0 && ControllerChallengeScript.objArray[i + 1][j] == 0)
+				if (objArray[i][j] == 0 && objArray[i][j + 1] == 0 && objArray[i][j + 2] == 0 && objArray[i + 1][j] == 0)
 				{
 					return true;
 				}
@@ -731,7 +721,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 8; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0 && ControllerChallengeScript.objArray[i][j + 1] == 0 && ControllerChallengeScript.objArray[i][j + 2] == 0 && ControllerChallengeScript.objArray[i + 1][j + 1] == 0)
+				if (objArray[i][j] == 0 && objArray[i][j + 1] == 0 && objArray[i][j + 2] == 0 && objArray[i + 1][j + 1] == 0)
 				{
 					return true;
 				}
@@ -746,7 +736,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 8; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0 && ControllerChallengeScript.objArray[i][j + 1] == 0 && ControllerChallengeScript.objArray[i][j + 2] == 0 && ControllerChallengeScript.objArray[i + 1][j + 2] == 0)
+				if (objArray[i][j] == 0 && objArray[i][j + 1] == 0 && objArray[i][j + 2] == 0 && objArray[i + 1][j + 2] == 0)
 				{
 					return true;
 				}
@@ -761,7 +751,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 9; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0 && ControllerChallengeScript.objArray[i + 1][j] == 0 && ControllerChallengeScript.objArray[i + 2][j] == 0 && ControllerChallengeScript.objArray[i + 2][j + 1] == 0)
+				if (objArray[i][j] == 0 && objArray[i + 1][j] == 0 && objArray[i + 2][j] == 0 && objArray[i + 2][j + 1] == 0)
 				{
 					return true;
 				}
@@ -776,7 +766,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 9; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0 && ControllerChallengeScript.objArray[i + 1][j] == 0 && ControllerChallengeScript.objArray[i + 2][j] == 0 && ControllerChallengeScript.objArray[i + 1][j + 1] == 0)
+				if (objArray[i][j] == 0 && objArray[i + 1][j] == 0 && objArray[i + 2][j] == 0 && objArray[i + 1][j + 1] == 0)
 				{
 					return true;
 				}
@@ -791,7 +781,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 9; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0 && ControllerChallengeScript.objArray[i + 1][j] == 0 && ControllerChallengeScript.objArray[i + 2][j] == 0 && ControllerChallengeScript.objArray[i][j + 1] == 0)
+				if (objArray[i][j] == 0 && objArray[i + 1][j] == 0 && objArray[i + 2][j] == 0 && objArray[i][j + 1] == 0)
 				{
 					return true;
 				}
@@ -806,7 +796,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 9; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0 && ControllerChallengeScript.objArray[i][j + 1] == 0 && ControllerChallengeScript.objArray[i + 1][j + 1] == 0 && ControllerChallengeScript.objArray[i + 2][j + 1] == 0)
+				if (objArray[i][j] == 0 && objArray[i][j + 1] == 0 && objArray[i + 1][j + 1] == 0 && objArray[i + 2][j + 1] == 0)
 				{
 					return true;
 				}
@@ -821,7 +811,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 9; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j + 1] == 0 && ControllerChallengeScript.objArray[i + 1][j] == 0 && ControllerChallengeScript.objArray[i + 1][j + 1] == 0 && ControllerChallengeScript.objArray[i + 2][j + 1] == 0)
+				if (objArray[i][j + 1] == 0 && objArray[i + 1][j] == 0 && objArray[i + 1][j + 1] == 0 && objArray[i + 2][j + 1] == 0)
 				{
 					return true;
 				}
@@ -836,7 +826,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 9; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j + 1] == 0 && ControllerChallengeScript.objArray[i + 1][j + 1] == 0 && ControllerChallengeScript.objArray[i + 2][j] == 0 && ControllerChallengeScript.objArray[i + 2][j + 1] == 0)
+				if (objArray[i][j + 1] == 0 && objArray[i + 1][j + 1] == 0 && objArray[i + 2][j] == 0 && objArray[i + 2][j + 1] == 0)
 				{
 					return true;
 				}
@@ -851,7 +841,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 8; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j + 1] == 0 && ControllerChallengeScript.objArray[i][j + 2] == 0 && ControllerChallengeScript.objArray[i + 1][j] == 0 && ControllerChallengeScript.objArray[i + 1][j + 1] == 0)
+				if (objArray[i][j + 1] == 0 && objArray[i][j + 2] == 0 && objArray[i + 1][j] == 0 && objArray[i + 1][j + 1] == 0)
 				{
 					return true;
 				}
@@ -866,7 +856,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 8; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0 && ControllerChallengeScript.objArray[i][j + 1] == 0 && ControllerChallengeScript.objArray[i + 1][j + 1] == 0 && ControllerChallengeScript.objArray[i + 1][j + 2] == 0)
+				if (objArray[i][j] == 0 && objArray[i][j + 1] == 0 && objArray[i + 1][j + 1] == 0 && objArray[i + 1][j + 2] == 0)
 				{
 					return true;
 				}
@@ -881,7 +871,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 9; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0 && ControllerChallengeScript.objArray[i + 1][j] == 0 && ControllerChallengeScript.objArray[i + 1][j + 1] == 0 && ControllerChallengeScript.objArray[i + 2][j + 1] == 0)
+				if (objArray[i][j] == 0 && objArray[i + 1][j] == 0 && objArray[i + 1][j + 1] == 0 && objArray[i + 2][j + 1] == 0)
 				{
 					return true;
 				}
@@ -896,7 +886,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 9; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j + 1] == 0 && ControllerChallengeScript.objArray[i + 1][j] == 0 && ControllerChallengeScript.objArray[i + 1][j + 1] == 0 && ControllerChallengeScript.objArray[i + 2][j] == 0)
+				if (objArray[i][j + 1] == 0 && objArray[i + 1][j] == 0 && objArray[i + 1][j + 1] == 0 && objArray[i + 2][j] == 0)
 				{
 					return true;
 				}
@@ -911,7 +901,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 8; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0 && ControllerChallengeScript.objArray[i + 1][j] == 0 && ControllerChallengeScript.objArray[i + 2][j] == 0 && ControllerChallengeScript.objArray[i + 2][j + 1] == 0 && ControllerChallengeScript.objArray[i + 2][j + 2] == 0)
+				if (objArray[i][j] == 0 && objArray[i + 1][j] == 0 && objArray[i + 2][j] == 0 && objArray[i + 2][j + 1] == 0 && objArray[i + 2][j + 2] == 0)
 				{
 					return true;
 				}
@@ -926,7 +916,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 8; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0 && ControllerChallengeScript.objArray[i][j + 1] == 0 && ControllerChallengeScript.objArray[i][j + 2] == 0 && ControllerChallengeScript.objArray[i + 1][j] == 0 && ControllerChallengeScript.objArray[i + 2][j] == 0)
+				if (objArray[i][j] == 0 && objArray[i][j + 1] == 0 && objArray[i][j + 2] == 0 && objArray[i + 1][j] == 0 && objArray[i + 2][j] == 0)
 				{
 					return true;
 				}
@@ -941,7 +931,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 8; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0 && ControllerChallengeScript.objArray[i][j + 1] == 0 && ControllerChallengeScript.objArray[i][j + 2] == 0 && ControllerChallengeScript.objArray[i + 1][j + 2] == 0 && ControllerChallengeScript.objArray[i + 2][j + 2] == 0)
+				if (objArray[i][j] == 0 && objArray[i][j + 1] == 0 && objArray[i][j + 2] == 0 && objArray[i + 1][j + 2] == 0 && objArray[i + 2][j + 2] == 0)
 				{
 					return true;
 				}
@@ -956,7 +946,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 8; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j + 2] == 0 && ControllerChallengeScript.objArray[i + 1][j + 2] == 0 && ControllerChallengeScript.objArray[i + 2][j] == 0 && ControllerChallengeScript.objArray[i + 2][j + 1] == 0 && ControllerChallengeScript.objArray[i + 2][j + 2] == 0)
+				if (objArray[i][j + 2] == 0 && objArray[i + 1][j + 2] == 0 && objArray[i + 2][j] == 0 && objArray[i + 2][j + 1] == 0 && objArray[i + 2][j + 2] == 0)
 				{
 					return true;
 				}
@@ -974,7 +964,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			for (int j = 0; j < 8; j++)
 			{
-				if (ControllerChallengeScript.objArray[i][j] == 0 && ControllerChallengeScript.objArray[i][j + 1] == 0 && ControllerChallengeScript.objArray[i][j + 2] == 0 && ControllerChallengeScript.objArray[i + 1][j] == 0 && ControllerChallengeScript.objArray[i + 1][j + 1] == 0 && ControllerChallengeScript.objArray[i + 1][j + 2] == 0 && ControllerChallengeScript.objArray[i + 2][j] == 0 && ControllerChallengeScript.objArray[i + 2][j + 1] == 0 && ControllerChallengeScript.objArray[i + 2][j + 2] == 0)
+				if (objArray[i][j] == 0 && objArray[i][j + 1] == 0 && objArray[i][j + 2] == 0 && objArray[i + 1][j] == 0 && objArray[i + 1][j + 1] == 0 && objArray[i + 1][j + 2] == 0 && objArray[i + 2][j] == 0 && objArray[i + 2][j + 1] == 0 && objArray[i + 2][j + 2] == 0)
 				{
 					return true;
 				}
@@ -1004,184 +994,122 @@ public partial class ControllerChallengeScript : MonoBehaviour
 				List<List<int>> lstEat = new List<List<int>>();
 				for (int k = i + 2; k <= i + 3; k++)
 				{
-					if (ControllerChallengeScript.objArray[j][k] == 0)
+					if (objArray[j][k] == 0)
 					{
 						isEat = false;
 					}
 					else
 					{
-						lstEat.Add(new List<int>
-						{
-							j,
-							k
-						});
+						lstEat.Add(new List<int> { j, k });
 					}
 				}
 				for (int l = i + 1; l <= i + 4; l++)
 				{
-					if (ControllerChallengeScript.objArray[j + 1][l] == 0)
+					if (objArray[j + 1][l] == 0)
 					{
 						isEat = false;
 					}
 					else
 					{
-						lstEat.Add(new List<int>
-						{
-							j + 1,
-							l
-						});
+						lstEat.Add(new List<int> { j + 1, l });
 					}
 				}
 				for (int m = i; m <= i + 5; m++)
 				{
-					if (ControllerChallengeScript.objArray[j + 2][m] == 0)
+					if (objArray[j + 2][m] == 0)
 					{
 						isEat = false;
 					}
 					else
 					{
-						lstEat.Add(new List<int>
-						{
-							j + 2,
-							m
-						});
+						lstEat.Add(new List<int> { j + 2, m });
 					}
 				}
 				if (isEat)
 				{
 					StaticScript.AddSound(0);
-					this.countEat++;
-					this.ShowCombo(this.countEat);
-					this.isContainEat = true;
+					countEat++;
+					ShowCombo(countEat);
+					isContainEat = true;
 					isChangeNewType = true;
 					// The sign flips before each cleared cell flies off, so the effects curve
 					// alternately about two units to the right and left of the midpoint on their
 					// way to the star.
 					int leftright = 2;
-					for (int n2 = 0; n2 < lstEat.Count; n2++)
+					for (int k = 0; k < lstEat.Count; k++)
 					{
-						int a = lstEat[n2][0];
-						int b = lstEat[n2][1];
-						this.objBlock[a][b].GetComponent<BoxCollider2D>().enabled = true;
-						this.objBlock[a][b].transform.GetChild(0).GetComponent<Animator>().enabled = true;
-						this.objBlock[a][b].transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = this.listColor[7];
-						this.objBlock[a][b].transform.GetChild(0).GetComponent<Animator>().SetTrigger("isEat");
+						int a = lstEat[k][0];
+						int b = lstEat[k][1];
+						objBlock[a][b].GetComponent<BoxCollider2D>().enabled = true;
+						objBlock[a][b].transform.GetChild(0).GetComponent<Animator>().enabled = true;
+						objBlock[a][b].transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = listColor[7];
+						objBlock[a][b].transform.GetChild(0).GetComponent<Animator>().SetTrigger("isEat");
 					}
 					yield return new WaitForSeconds(0.5f);
 					int scoreAdd = 0;
-					for (int i2 = 0; i2 < lstEat.Count; i2++)
+					for (int k = 0; k < lstEat.Count; k++)
 					{
-						int a = lstEat[i2][0];
-						int b = lstEat[i2][1];
+						int a = lstEat[k][0];
+						int b = lstEat[k][1];
 						// Cells with values 5, 7 or 9 are not cleared here. They are queued in
 						// combo lists and handled later, and they add no points in this pass.
-						switch (ControllerChallengeScript.objArray[a][b])
+						switch (objArray[a][b])
 						{
 						case 5:
-							this.listCombo2.Add(new List<int>
-							{
-								a,
-								b
-							});
+							listCombo2.Add(new List<int> { a, b });
 							break;
 						case 7:
-							this.listCombo3.Add(new List<int>
-							{
-								a,
-								b
-							});
+							listCombo3.Add(new List<int> { a, b });
 							break;
 						case 9:
-							this.listCombo4.Add(new List<int>
-							{
-								a,
-								b
-							});
+							listCombo4.Add(new List<int> { a, b });
 							break;
 						default:
-							for (int j2 = this.objBlock[a][b].transform.childCount - 1; j2 >= 0; j2--)
+							for (int m = objBlock[a][b].transform.childCount - 1; m >= 0; m--)
 							{
 								// A Refresh pickup is detached before its cell is emptied so that
 								// it outlives the cell, flies to the change counter, and adds one
 								// change when it arrives.
-								if (this.objBlock[a][b].transform.GetChild(j2).name.Contains("Refresh"))
+								if (objBlock[a][b].transform.GetChild(m).name.Contains("Refresh"))
 								{
-									GameObject gameObject = this.objBlock[a][b].transform.GetChild(j2).gameObject;
-									gameObject.transform.parent = null;
-									iTween.MoveTo(gameObject, iTween.Hash(new object[]
-									{
-										"x",
-										this.txtChange.transform.position.x,
-										"y",
-										this.txtChange.transform.position.y,
-										"time",
-										1,
-										"oncomplete",
-										"addRefresh",
-										"oncompletetarget",
-										base.gameObject,
-										"easetype",
-										iTween.EaseType.easeOutQuad
-									}));
-									UnityEngine.Object.Destroy(gameObject, 1.5f);
+									GameObject objRef = objBlock[a][b].transform.GetChild(m).gameObject;
+									objRef.transform.parent = null;
+									iTween.MoveTo(objRef, iTween.Hash("x", txtChange.transform.position.x, "y", txtChange.transform.position.y, "time", 1, "oncomplete", "addRefresh", "oncompletetarget", gameObject, "easetype", iTween.EaseType.easeOutQuad));
+									Destroy(objRef, 1.5f);
 								}
 								else
 								{
-									UnityEngine.Object.Destroy(this.objBlock[a][b].transform.GetChild(j2).gameObject);
+									Destroy(objBlock[a][b].transform.GetChild(m).gameObject);
 								}
 							}
-							GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.objEffectStar, this.objBlock[a][b].transform.position, Quaternion.identity);
-							gameObject2.transform.parent = this.objAllEffect.transform;
-							gameObject2.transform.localScale = new Vector3(0.5f, 0.5f);
+							GameObject eff = Instantiate(objEffectStar, objBlock[a][b].transform.position, Quaternion.identity);
+							eff.transform.parent = objAllEffect.transform;
+							eff.transform.localScale = new Vector3(0.5f, 0.5f);
 							// colorArray is read here for the effect's sprite and colour before it
 							// is reset to -1 below. Doing these steps in the other order would
 							// index the lists with -1.
-							gameObject2.GetComponent<SpriteRenderer>().sprite = this.listSprEffect[ControllerChallengeScript.colorArray[a][b]];
-							ParticleSystem.MainModule main = gameObject2.transform.GetChild(0).gameObject.GetComponent<ParticleSystem>().main;
-							main.startColor = this.listColorEffect[ControllerChallengeScript.colorArray[a][b]];
+							eff.GetComponent<SpriteRenderer>().sprite = listSprEffect[colorArray[a][b]];
+							ParticleSystem.MainModule effP = eff.transform.GetChild(0).gameObject.GetComponent<ParticleSystem>().main;
+							effP.startColor = listColorEffect[colorArray[a][b]];
 							leftright *= -1;
 							Vector3[] use = new Vector3[3];
-							use[0] = gameObject2.transform.position;
-							use[2] = new Vector3(this.posStar.position.x, this.posStar.position.y);
-							use[1] = new Vector3((use[0].x + use[2].x) / 2f + (float)leftright, (use[0].y + use[2].y) / 2f);
-							iTween.MoveTo(gameObject2, iTween.Hash(new object[]
-							{
-								"path",
-								use,
-								"movetopath",
-								true,
-								"time",
-								1.5f,
-								"oncomplete",
-								"addScore",
-								"oncompletetarget",
-								base.gameObject,
-								"easetype",
-								iTween.EaseType.easeOutQuad
-							}));
-							iTween.ScaleTo(gameObject2, iTween.Hash(new object[]
-							{
-								"x",
-								1.5f,
-								"y",
-								1.5f,
-								"time",
-								1.5f,
-								"easetype",
-								iTween.EaseType.easeInCubic
-							}));
-							UnityEngine.Object.Destroy(gameObject2, 2f);
-							ControllerChallengeScript.colorArray[a][b] = -1;
+							use[0] = eff.transform.position;
+							use[2] = new Vector3(posStar.position.x, posStar.position.y);
+							use[1] = new Vector3((use[0].x + use[2].x) / 2f + leftright, (use[0].y + use[2].y) / 2f);
+							iTween.MoveTo(eff, iTween.Hash("path", use, "movetopath", true, "time", 1.5f, "oncomplete", "addScore", "oncompletetarget", gameObject, "easetype", iTween.EaseType.easeOutQuad));
+							iTween.ScaleTo(eff, iTween.Hash("x", 1.5f, "y", 1.5f, "time", 1.5f, "easetype", iTween.EaseType.easeInCubic));
+							Destroy(eff, 2f);
+							colorArray[a][b] = -1;
 							scoreAdd++;
 							StaticScript.AddSound(15);
 							yield return new WaitForSeconds(0.04f);
 							break;
 						}
 						// Every matched cell is marked empty, including the queued combo cells.
-						ControllerChallengeScript.objArray[a][b] = 0;
+						objArray[a][b] = 0;
 					}
 					yield return new WaitForSeconds(0.5f);
-					this.UpdateScore(scoreAdd, UnityEngine.Random.Range(0, 7));
+					UpdateScore(scoreAdd, Random.Range(0, 7));
 				}
 			}
 		}
@@ -1189,10 +1117,9 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		// the same shape.
 		if (isChangeNewType)
 		{
-			this.ChangeTarget();
+			ChangeTarget();
 		}
 		// Releases the lock only after all clear animations have finished.
-		this.isCalculate = false;
-		yield break;
+		isCalculate = false;
 	}
 }
