@@ -130,7 +130,7 @@ public partial class ControllerChallengeScript : MonoBehaviour {
 								}
 							}
 							
-							GameObject eff = Instantiate(objEffectStar, objBlock[varI][varJ].transform.position, Quaternion.identity) as GameObject;
+							GameObject eff = Instantiate(objEffectStar, objBlock[varI][varJ].transform.position, Quaternion.identity);
 							eff.transform.parent = objAllEffect.transform;
 							eff.transform.localScale = new Vector3(0.5f, 0.5f);
 							
@@ -315,7 +315,7 @@ public partial class ControllerChallengeScript : MonoBehaviour {
 								}
 							}
 							
-							GameObject eff = Instantiate(objEffectStar, objBlock[varI][varJ].transform.position, Quaternion.identity) as GameObject;
+							GameObject eff = Instantiate(objEffectStar, objBlock[varI][varJ].transform.position, Quaternion.identity);
 							eff.transform.parent = objAllEffect.transform;
 							eff.transform.localScale = new Vector3(0.5f, 0.5f);
 							
@@ -476,7 +476,7 @@ public partial class ControllerChallengeScript : MonoBehaviour {
 								}
 							}
 							
-							GameObject eff = Instantiate(objEffectStar, objBlock[varI][varJ].transform.position, Quaternion.identity) as GameObject;
+							GameObject eff = Instantiate(objEffectStar, objBlock[varI][varJ].transform.position, Quaternion.identity);
 							eff.transform.parent = objAllEffect.transform;
 							eff.transform.localScale = new Vector3(0.5f, 0.5f);
 							
@@ -631,7 +631,7 @@ public partial class ControllerChallengeScript : MonoBehaviour {
 								}
 							}
 							
-							GameObject eff = Instantiate(objEffectStar, objBlock[varI][varJ].transform.position, Quaternion.identity) as GameObject;
+							GameObject eff = Instantiate(objEffectStar, objBlock[varI][varJ].transform.position, Quaternion.identity);
 							eff.transform.parent = objAllEffect.transform;
 							eff.transform.localScale = new Vector3(0.5f, 0.5f);
 							

@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -120,7 +119,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
                                         Destroy(objBlock[d1][d2].transform.GetChild(m).gameObject);
 
                                 }
-                                GameObject objEffect = Instantiate(objEffectStar, objBlock[d1][d2].transform.position, Quaternion.identity) as GameObject;
+                                GameObject objEffect = Instantiate(objEffectStar, objBlock[d1][d2].transform.position, Quaternion.identity);
                                 objEffect.transform.parent = objAllEffect.transform;
                                 objEffect.transform.localScale = new Vector3(0.5f, 0.5f);
                                 // colorArray is still the cell's color index here. It is set to -1
@@ -163,7 +162,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
                     yield return new WaitForSeconds(0.5f);
                     // Random.Range with ints excludes the upper bound, so the second argument is 0
                     // to 6.
-                    UpdateScore(scoreAdd, UnityEngine.Random.Range(0, 7));
+                    UpdateScore(scoreAdd, Random.Range(0, 7));
                 }
             }
         }
@@ -265,7 +264,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
                                             Destroy(objBlock[d1][d2].transform.GetChild(m).gameObject);
 
                                     }
-                                    GameObject objEffect = Instantiate(objEffectStar, objBlock[d1][d2].transform.position, Quaternion.identity) as GameObject;
+                                    GameObject objEffect = Instantiate(objEffectStar, objBlock[d1][d2].transform.position, Quaternion.identity);
                                     objEffect.transform.parent = objAllEffect.transform;
                                     objEffect.transform.localScale = new Vector3(0.5f, 0.5f);
                                     objEffect.GetComponent<SpriteRenderer>().sprite = listSprEffect[colorArray[d1][d2]];
@@ -297,7 +296,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
                             objArray[d1][d2] = 0;
                         }
                         yield return new WaitForSeconds(0.5f);
-                        UpdateScore(scoreAdd, UnityEngine.Random.Range(0, 7));
+                        UpdateScore(scoreAdd, Random.Range(0, 7));
                     }
                 }
             }
@@ -391,7 +390,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
                                         Destroy(objBlock[d1][d2].transform.GetChild(m).gameObject);
 
                                 }
-                                GameObject objEffect = Instantiate(objEffectStar, objBlock[d1][d2].transform.position, Quaternion.identity) as GameObject;
+                                GameObject objEffect = Instantiate(objEffectStar, objBlock[d1][d2].transform.position, Quaternion.identity);
                                 objEffect.transform.parent = objAllEffect.transform;
                                 objEffect.transform.localScale = new Vector3(0.5f, 0.5f);
                                 objEffect.GetComponent<SpriteRenderer>().sprite = listSprEffect[colorArray[d1][d2]];
@@ -420,7 +419,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
                         objArray[d1][d2] = 0;
                     }
                     yield return new WaitForSeconds(0.5f);
-                    UpdateScore(scoreAdd, UnityEngine.Random.Range(0, 7));
+                    UpdateScore(scoreAdd, Random.Range(0, 7));
                 }
             }
         }
@@ -513,7 +512,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
                                         Destroy(objBlock[d1][d2].transform.GetChild(m).gameObject);
 
                                 }
-                                GameObject objEffect = Instantiate(objEffectStar, objBlock[d1][d2].transform.position, Quaternion.identity) as GameObject;
+                                GameObject objEffect = Instantiate(objEffectStar, objBlock[d1][d2].transform.position, Quaternion.identity);
                                 objEffect.transform.parent = objAllEffect.transform;
                                 objEffect.transform.localScale = new Vector3(0.5f, 0.5f);
                                 objEffect.GetComponent<SpriteRenderer>().sprite = listSprEffect[colorArray[d1][d2]];
@@ -541,7 +540,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
                         objArray[d1][d2] = 0;
                     }
                     yield return new WaitForSeconds(0.5f);
-                    UpdateScore(scoreAdd, UnityEngine.Random.Range(0, 7));
+                    UpdateScore(scoreAdd, Random.Range(0, 7));
                 }
             }
         }
@@ -644,7 +643,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
                                         Destroy(objBlock[d1][d2].transform.GetChild(m).gameObject);
 
                                 }
-                                GameObject objEffect = Instantiate(objEffectStar, objBlock[d1][d2].transform.position, Quaternion.identity) as GameObject;
+                                GameObject objEffect = Instantiate(objEffectStar, objBlock[d1][d2].transform.position, Quaternion.identity);
                                 objEffect.transform.parent = objAllEffect.transform;
                                 objEffect.transform.localScale = new Vector3(0.5f, 0.5f);
                                 objEffect.GetComponent<SpriteRenderer>().sprite = listSprEffect[colorArray[d1][d2]];
@@ -671,7 +670,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
                         objArray[d1][d2] = 0;
                     }
                     yield return new WaitForSeconds(0.5f);
-                    UpdateScore(scoreAdd, UnityEngine.Random.Range(0, 7));
+                    UpdateScore(scoreAdd, Random.Range(0, 7));
                 }
             }
         }

@@ -175,31 +175,31 @@ public class ControllerScript : MonoBehaviour
                     // The collider is off while the cell is occupied.
                     objBlock[i][j].GetComponent<BoxCollider2D>().enabled = false;
 
-                    GameObject obj = (GameObject)Instantiate(blockDefault, objBlock[i][j].transform.position, Quaternion.identity);
+                    GameObject obj = Instantiate(blockDefault, objBlock[i][j].transform.position, Quaternion.identity);
                     obj.transform.parent = objBlock[i][j].transform;
                     obj.GetComponent<SpriteRenderer>().sprite = listColor[colorArray[i][j]];
 
                     if (objArray[i][j] == 3)
                     {
-                        GameObject objR = (GameObject)Instantiate(objRefresh, objBlock[i][j].transform.position, Quaternion.identity);
+                        GameObject objR = Instantiate(objRefresh, objBlock[i][j].transform.position, Quaternion.identity);
                         objR.transform.parent = objBlock[i][j].transform;
                     }
 
                     if (objArray[i][j] == 5)
                     {
-                        GameObject objC2 = (GameObject)Instantiate(prefBlockCombo2, objBlock[i][j].transform.position, Quaternion.identity);
+                        GameObject objC2 = Instantiate(prefBlockCombo2, objBlock[i][j].transform.position, Quaternion.identity);
                         objC2.transform.parent = objBlock[i][j].transform;
                     }
 
                     if (objArray[i][j] == 7)
                     {
-                        GameObject objC2 = (GameObject)Instantiate(prefBlockCombo3, objBlock[i][j].transform.position, Quaternion.identity);
+                        GameObject objC2 = Instantiate(prefBlockCombo3, objBlock[i][j].transform.position, Quaternion.identity);
                         objC2.transform.parent = objBlock[i][j].transform;
                     }
 
                     if (objArray[i][j] == 9)
                     {
-                        GameObject objC2 = (GameObject)Instantiate(prefBlockCombo4, objBlock[i][j].transform.position, Quaternion.identity);
+                        GameObject objC2 = Instantiate(prefBlockCombo4, objBlock[i][j].transform.position, Quaternion.identity);
                         objC2.transform.parent = objBlock[i][j].transform;
                     }
                 }
@@ -285,7 +285,7 @@ public class ControllerScript : MonoBehaviour
         if (score > 0)
         {
             StaticScript.AddSound(3);
-            GameObject eff = (GameObject)Instantiate(effectAddScore);
+            GameObject eff = Instantiate(effectAddScore);
             eff.transform.parent = txtScore.transform;
             eff.transform.localPosition = new Vector3(0, eff.transform.localPosition.y);
             eff.transform.localScale = Vector3.one;
@@ -509,7 +509,7 @@ public class ControllerScript : MonoBehaviour
 
         posBlockInScene[0] = check;
 
-        GameObject blo1 = (GameObject)Instantiate(listBlock[check], new Vector3(-0.75f, -7), Quaternion.identity);
+        GameObject blo1 = Instantiate(listBlock[check], new Vector3(-0.75f, -7), Quaternion.identity);
         iTween.MoveTo(blo1, new Vector3(-0.75f, -4f), 0.5f);
         listBlockInScene[0] = blo1;
         blo1.GetComponent<DragingScrpit>().controlScript = controlScript;
@@ -544,7 +544,7 @@ public class ControllerScript : MonoBehaviour
         }
         posBlockInScene[1] = check;
 
-        GameObject blo2 = (GameObject)Instantiate(listBlock[check], new Vector3(0.95f, -7), Quaternion.identity);
+        GameObject blo2 = Instantiate(listBlock[check], new Vector3(0.95f, -7), Quaternion.identity);
         iTween.MoveTo(blo2, new Vector3(0.95f, -4f), 0.5f);
         listBlockInScene[1] = blo2;
         blo2.GetComponent<DragingScrpit>().controlScript = controlScript;
@@ -575,7 +575,7 @@ public class ControllerScript : MonoBehaviour
         }
         posBlockInScene[2] = check;
 
-        GameObject blo3 = (GameObject)Instantiate(listBlock[check], new Vector3(2.65f, -7), Quaternion.identity);
+        GameObject blo3 = Instantiate(listBlock[check], new Vector3(2.65f, -7), Quaternion.identity);
         iTween.MoveTo(blo3, new Vector3(2.65f, -4f), 0.5f);
         listBlockInScene[2] = blo3;
         blo3.GetComponent<DragingScrpit>().controlScript = controlScript;
@@ -613,7 +613,7 @@ public class ControllerScript : MonoBehaviour
 
                 yield return new WaitForSeconds(1);
 
-                GameObject obj = (GameObject)Instantiate(objRefresh, objBlock[i][j].transform.position, Quaternion.identity);
+                GameObject obj = Instantiate(objRefresh, objBlock[i][j].transform.position, Quaternion.identity);
                 obj.transform.parent = objBlock[i][j].transform;
 
                 objBlock[i][j].GetComponent<BoxCollider2D>().enabled = false;
@@ -824,13 +824,13 @@ public class ControllerScript : MonoBehaviour
                             {
                                 Destroy(objBlock[i][j].transform.GetChild(0).gameObject);
 
-                                GameObject heart1 = (GameObject)Instantiate(effectHeart1, objBlock[i][j].transform.position, Quaternion.identity);
+                                GameObject heart1 = Instantiate(effectHeart1, objBlock[i][j].transform.position, Quaternion.identity);
                                 heart1.transform.parent = objAllEffect.transform;
                                 var heart1Particle = heart1.GetComponent<ParticleSystem>().main;
                                 heart1Particle.startColor = listColorEffect[colorArray[i][j]];
                                 Destroy(heart1, 2f);
 
-                                GameObject eff = (GameObject)Instantiate(objEffectStar, objBlock[i][j].transform.position, Quaternion.identity);
+                                GameObject eff = Instantiate(objEffectStar, objBlock[i][j].transform.position, Quaternion.identity);
                                 eff.transform.parent = objAllEffect.transform;
                                 eff.transform.localScale = new Vector3(0.5f, 0.5f);
                                 eff.GetComponent<SpriteRenderer>().sprite = listSprEffect[colorArray[i][j]];
@@ -909,13 +909,13 @@ public class ControllerScript : MonoBehaviour
                                 {
                                     Destroy(objBlock[i][j].transform.GetChild(0).gameObject);
 
-                                    GameObject heart1 = (GameObject)Instantiate(effectHeart1, objBlock[i][j].transform.position, Quaternion.identity);
+                                    GameObject heart1 = Instantiate(effectHeart1, objBlock[i][j].transform.position, Quaternion.identity);
                                     heart1.transform.parent = objAllEffect.transform;
                                     var heart1P = heart1.GetComponent<ParticleSystem>().main;
                                     heart1P.startColor = listColorEffect[colorArray[i][j]];
                                     Destroy(heart1, 2f);
 
-                                    GameObject eff = (GameObject)Instantiate(objEffectStar, objBlock[i][j].transform.position, Quaternion.identity);
+                                    GameObject eff = Instantiate(objEffectStar, objBlock[i][j].transform.position, Quaternion.identity);
                                     eff.transform.parent = objAllEffect.transform;
                                     eff.transform.localScale = new Vector3(0.5f, 0.5f);
                                     eff.GetComponent<SpriteRenderer>().sprite = listSprEffect[colorArray[i][j]];
@@ -1017,22 +1017,22 @@ public class ControllerScript : MonoBehaviour
                     // The centre is set to 0 first so the row and column sweep below does not
                     // re-queue this same combo.
                     objArray[x0][y0] = 0;
-                    GameObject eff3 = (GameObject)Instantiate(prefEffEatItem, objBlock[x0][y0].transform.position, Quaternion.identity);
+                    GameObject eff3 = Instantiate(prefEffEatItem, objBlock[x0][y0].transform.position, Quaternion.identity);
                     eff3.transform.parent = objAllEffect.transform;
                     var eff3P = eff3.GetComponent<ParticleSystem>().main;
                     eff3P.startColor = listColorEffect[colorArray[x0][y0]];
                     Destroy(eff3, 1.5f);
 
                     Instantiate(prefEffEatItem24, objBlock[x0][y0].transform.position, Quaternion.identity);
-                    GameObject effEat1 = (GameObject)Instantiate(prefEffEatItem24, objBlock[x0][y0].transform.position, Quaternion.identity);
+                    GameObject effEat1 = Instantiate(prefEffEatItem24, objBlock[x0][y0].transform.position, Quaternion.identity);
                     effEat1.transform.parent = objAllEffect.transform;
                     effEat1.transform.eulerAngles = new Vector3(0, 0, 90);
 
-                    GameObject effEat2 = (GameObject)Instantiate(prefEffEatItem24, objBlock[x0][y0].transform.position, Quaternion.identity);
+                    GameObject effEat2 = Instantiate(prefEffEatItem24, objBlock[x0][y0].transform.position, Quaternion.identity);
                     effEat2.transform.parent = objAllEffect.transform;
                     effEat2.transform.eulerAngles = new Vector3(0, 0, 180);
 
-                    GameObject effEat3 = (GameObject)Instantiate(prefEffEatItem24, objBlock[x0][y0].transform.position, Quaternion.identity);
+                    GameObject effEat3 = Instantiate(prefEffEatItem24, objBlock[x0][y0].transform.position, Quaternion.identity);
                     effEat3.transform.parent = objAllEffect.transform;
                     effEat3.transform.eulerAngles = new Vector3(0, 0, 270);
 
@@ -1054,7 +1054,7 @@ public class ControllerScript : MonoBehaviour
                         switch (objArray[i][y0])
                         {
                             case 1:
-                                GameObject eff = (GameObject)Instantiate(prefEffEatItem, objBlock[i][y0].transform.position, Quaternion.identity);
+                                GameObject eff = Instantiate(prefEffEatItem, objBlock[i][y0].transform.position, Quaternion.identity);
                                 eff.transform.parent = objAllEffect.transform;
                                 var effP = eff.GetComponent<ParticleSystem>().main;
                                 effP.startColor = listColorEffect[colorArray[i][y0]];
@@ -1069,7 +1069,7 @@ public class ControllerScript : MonoBehaviour
                                 scoreCombo2++;
                                 break;
                             case 3:
-                                GameObject eff2 = (GameObject)Instantiate(prefEffEatItem, objBlock[i][y0].transform.position, Quaternion.identity);
+                                GameObject eff2 = Instantiate(prefEffEatItem, objBlock[i][y0].transform.position, Quaternion.identity);
                                 eff2.transform.parent = objAllEffect.transform;
                                 var effP2 = eff2.GetComponent<ParticleSystem>().main;
                                 effP2.startColor = listColorEffect[colorArray[i][y0]];
@@ -1114,7 +1114,7 @@ public class ControllerScript : MonoBehaviour
                         switch (objArray[x0][i])
                         {
                             case 1:
-                                GameObject eff = (GameObject)Instantiate(prefEffEatItem, objBlock[x0][i].transform.position, Quaternion.identity);
+                                GameObject eff = Instantiate(prefEffEatItem, objBlock[x0][i].transform.position, Quaternion.identity);
                                 eff.transform.parent = objAllEffect.transform;
                                 var effP = eff.GetComponent<ParticleSystem>().main;
                                 effP.startColor = listColorEffect[colorArray[x0][i]];
@@ -1129,7 +1129,7 @@ public class ControllerScript : MonoBehaviour
                                 scoreCombo2++;
                                 break;
                             case 3:
-                                GameObject eff2 = (GameObject)Instantiate(prefEffEatItem, objBlock[x0][i].transform.position, Quaternion.identity);
+                                GameObject eff2 = Instantiate(prefEffEatItem, objBlock[x0][i].transform.position, Quaternion.identity);
                                 eff2.transform.parent = objAllEffect.transform;
                                 var effP2 = eff2.GetComponent<ParticleSystem>().main;
                                 effP2.startColor = listColorEffect[colorArray[x0][i]];
@@ -1201,7 +1201,7 @@ public class ControllerScript : MonoBehaviour
                     int scoreCombo3 = 0;
 
                     objArray[x0][y0] = 0;
-                    GameObject eff = (GameObject)Instantiate(prefEffEatItem, objBlock[x0][y0].transform.position, Quaternion.identity);
+                    GameObject eff = Instantiate(prefEffEatItem, objBlock[x0][y0].transform.position, Quaternion.identity);
                     eff.transform.parent = objAllEffect.transform;
                     var effP = eff.GetComponent<ParticleSystem>().main;
                     effP.startColor = listColorEffect[colorArray[x0][y0]];
@@ -1231,7 +1231,7 @@ public class ControllerScript : MonoBehaviour
                                 // are still cleared by the switch below.
                                 if(i != 0 && j != 0)
                                 {
-                                    GameObject obs1 = (GameObject)Instantiate(prefEffEatItem, objBlock[i + x0][j + y0].transform.position, Quaternion.identity);
+                                    GameObject obs1 = Instantiate(prefEffEatItem, objBlock[i + x0][j + y0].transform.position, Quaternion.identity);
                                     obs1.transform.parent = objAllEffect.transform;
                                     int ras = Random.Range(0, listColorEffect.Length);
                                     // Empty cells have colour -1, so a random effect colour is
@@ -1310,7 +1310,7 @@ public class ControllerScript : MonoBehaviour
                             {
                                 if (i == 2 || j == 2 || i == -2 || j == -2)
                                 {
-                                    GameObject obs1 = (GameObject)Instantiate(prefEffEatItem, objBlock[i + x0][j + y0].transform.position, Quaternion.identity);
+                                    GameObject obs1 = Instantiate(prefEffEatItem, objBlock[i + x0][j + y0].transform.position, Quaternion.identity);
                                     obs1.transform.parent = objAllEffect.transform;
                                     int ras = Random.Range(0, listColorEffect.Length);
                                     if (colorArray[i + x0][j + y0] >= 0)
@@ -1407,7 +1407,7 @@ public class ControllerScript : MonoBehaviour
                                 if (i == 0 && j == 0)
                                 {
                                     objArray[x0 + i][y0 + j] = 0;
-                                    GameObject eff4 = (GameObject)Instantiate(prefEffEatItem, objBlock[x0 + i][y0 + j].transform.position, Quaternion.identity);
+                                    GameObject eff4 = Instantiate(prefEffEatItem, objBlock[x0 + i][y0 + j].transform.position, Quaternion.identity);
                                     eff4.transform.parent = objAllEffect.transform;
                                     var effP4 = eff4.GetComponent<ParticleSystem>().main;
                                     effP4.startColor = listColorEffect[colorArray[x0 + i][y0 + j]];
@@ -1427,7 +1427,7 @@ public class ControllerScript : MonoBehaviour
                                 if (objArray[x0 + i][y0 + j] == 1)
                                 {
                                     objArray[x0 + i][y0 + j] = 0;
-                                    GameObject eff4 = (GameObject)Instantiate(prefEffEatItem, objBlock[x0 + i][y0 + j].transform.position, Quaternion.identity);
+                                    GameObject eff4 = Instantiate(prefEffEatItem, objBlock[x0 + i][y0 + j].transform.position, Quaternion.identity);
                                     eff4.transform.parent = objAllEffect.transform;
                                     var effP4 = eff4.GetComponent<ParticleSystem>().main;
                                     effP4.startColor = listColorEffect[colorArray[x0 + i][y0 + j]];
@@ -1446,7 +1446,7 @@ public class ControllerScript : MonoBehaviour
                                 if (objArray[x0 + i][y0 + j] == 3)
                                 {
                                     objArray[x0 + i][y0 + j] = 0;
-                                    GameObject eff4 = (GameObject)Instantiate(prefEffEatItem, objBlock[x0 + i][y0 + j].transform.position, Quaternion.identity);
+                                    GameObject eff4 = Instantiate(prefEffEatItem, objBlock[x0 + i][y0 + j].transform.position, Quaternion.identity);
                                     eff4.transform.parent = objAllEffect.transform;
                                     var effP4 = eff4.GetComponent<ParticleSystem>().main;
                                     effP4.startColor = listColorEffect[colorArray[x0 + i][y0 + j]];
@@ -1470,13 +1470,13 @@ public class ControllerScript : MonoBehaviour
                                 }
 
                                 Instantiate(prefEffEatItem24, objBlock[x0 + i][y0 + j].transform.position, Quaternion.identity);
-                                GameObject effEat1 = (GameObject)Instantiate(prefEffEatItem24, objBlock[x0 + i][y0 + j].transform.position, Quaternion.identity);
+                                GameObject effEat1 = Instantiate(prefEffEatItem24, objBlock[x0 + i][y0 + j].transform.position, Quaternion.identity);
                                 effEat1.transform.eulerAngles = new Vector3(0, 0, 90);
 
-                                GameObject effEat2 = (GameObject)Instantiate(prefEffEatItem24, objBlock[x0 + i][y0 + j].transform.position, Quaternion.identity);
+                                GameObject effEat2 = Instantiate(prefEffEatItem24, objBlock[x0 + i][y0 + j].transform.position, Quaternion.identity);
                                 effEat2.transform.eulerAngles = new Vector3(0, 0, 180);
 
-                                GameObject effEat3 = (GameObject)Instantiate(prefEffEatItem24, objBlock[x0 + i][y0 + j].transform.position, Quaternion.identity);
+                                GameObject effEat3 = Instantiate(prefEffEatItem24, objBlock[x0 + i][y0 + j].transform.position, Quaternion.identity);
                                 effEat3.transform.eulerAngles = new Vector3(0, 0, 270);
                             }
                         }
@@ -1487,7 +1487,7 @@ public class ControllerScript : MonoBehaviour
                         switch (objArray[i][y0])
                         {
                             case 1:
-                                GameObject eff = (GameObject)Instantiate(prefEffEatItem, objBlock[i][y0].transform.position, Quaternion.identity);
+                                GameObject eff = Instantiate(prefEffEatItem, objBlock[i][y0].transform.position, Quaternion.identity);
                                 eff.transform.parent = objAllEffect.transform;
                                 var effP = eff.GetComponent<ParticleSystem>().main;
                                 effP.startColor = listColorEffect[colorArray[i][y0]];
@@ -1502,7 +1502,7 @@ public class ControllerScript : MonoBehaviour
                                 scoreCombo4++;
                                 break;
                             case 3:
-                                GameObject eff4 = (GameObject)Instantiate(prefEffEatItem, objBlock[i][y0].transform.position, Quaternion.identity);
+                                GameObject eff4 = Instantiate(prefEffEatItem, objBlock[i][y0].transform.position, Quaternion.identity);
                                 eff4.transform.parent = objAllEffect.transform;
                                 var effP4 = eff4.GetComponent<ParticleSystem>().main;
                                 effP4.startColor = listColorEffect[colorArray[i][y0]];
@@ -1548,7 +1548,7 @@ public class ControllerScript : MonoBehaviour
                         switch (objArray[x0][i])
                         {
                             case 1:
-                                GameObject eff = (GameObject)Instantiate(prefEffEatItem, objBlock[x0][i].transform.position, Quaternion.identity);
+                                GameObject eff = Instantiate(prefEffEatItem, objBlock[x0][i].transform.position, Quaternion.identity);
                                 eff.transform.parent = objAllEffect.transform;
                                 var effP = eff.GetComponent<ParticleSystem>().main;
                                 effP.startColor = listColorEffect[colorArray[x0][i]];
@@ -1563,7 +1563,7 @@ public class ControllerScript : MonoBehaviour
                                 scoreCombo4++;
                                 break;
                             case 3:
-                                GameObject eff4 = (GameObject)Instantiate(prefEffEatItem, objBlock[x0][i].transform.position, Quaternion.identity);
+                                GameObject eff4 = Instantiate(prefEffEatItem, objBlock[x0][i].transform.position, Quaternion.identity);
                                 eff4.transform.parent = objAllEffect.transform;
                                 var effP4 = eff4.GetComponent<ParticleSystem>().main;
                                 effP4.startColor = listColorEffect[colorArray[x0][i]];
@@ -1612,7 +1612,7 @@ public class ControllerScript : MonoBehaviour
                             switch (objArray[i][y0 - 1])
                             {
                                 case 1:
-                                    GameObject eff = (GameObject)Instantiate(prefEffEatItem, objBlock[i][y0 - 1].transform.position, Quaternion.identity);
+                                    GameObject eff = Instantiate(prefEffEatItem, objBlock[i][y0 - 1].transform.position, Quaternion.identity);
                                     eff.transform.parent = objAllEffect.transform;
                                     var effP = eff.GetComponent<ParticleSystem>().main;
                                     effP.startColor = listColorEffect[colorArray[i][y0 - 1]];
@@ -1627,7 +1627,7 @@ public class ControllerScript : MonoBehaviour
                                     scoreCombo4++;
                                     break;
                                 case 3:
-                                    GameObject eff4 = (GameObject)Instantiate(prefEffEatItem, objBlock[i][y0 - 1].transform.position, Quaternion.identity);
+                                    GameObject eff4 = Instantiate(prefEffEatItem, objBlock[i][y0 - 1].transform.position, Quaternion.identity);
                                     eff4.transform.parent = objAllEffect.transform;
                                     var effP4 = eff4.GetComponent<ParticleSystem>().main;
                                     effP4.startColor = listColorEffect[colorArray[i][y0 - 1]];
@@ -1673,7 +1673,7 @@ public class ControllerScript : MonoBehaviour
                             switch (objArray[i][y0 + 1])
                             {
                                 case 1:
-                                    GameObject eff = (GameObject)Instantiate(prefEffEatItem, objBlock[i][y0 + 1].transform.position, Quaternion.identity);
+                                    GameObject eff = Instantiate(prefEffEatItem, objBlock[i][y0 + 1].transform.position, Quaternion.identity);
                                     eff.transform.parent = objAllEffect.transform;
                                     var effP = eff.GetComponent<ParticleSystem>().main;
                                     effP.startColor = listColorEffect[colorArray[i][y0 + 1]];
@@ -1688,7 +1688,7 @@ public class ControllerScript : MonoBehaviour
                                     scoreCombo4++;
                                     break;
                                 case 3:
-                                    GameObject eff4 = (GameObject)Instantiate(prefEffEatItem, objBlock[i][y0 + 1].transform.position, Quaternion.identity);
+                                    GameObject eff4 = Instantiate(prefEffEatItem, objBlock[i][y0 + 1].transform.position, Quaternion.identity);
                                     eff4.transform.parent = objAllEffect.transform;
                                     var effP4 = eff4.GetComponent<ParticleSystem>().main;
                                     effP4.startColor = listColorEffect[colorArray[i][y0 + 1]];
@@ -1735,7 +1735,7 @@ public class ControllerScript : MonoBehaviour
                             switch (objArray[x0 - 1][i])
                             {
                                 case 1:
-                                    GameObject eff = (GameObject)Instantiate(prefEffEatItem, objBlock[x0 - 1][i].transform.position, Quaternion.identity);
+                                    GameObject eff = Instantiate(prefEffEatItem, objBlock[x0 - 1][i].transform.position, Quaternion.identity);
                                     eff.transform.parent = objAllEffect.transform;
                                     var effP = eff.GetComponent<ParticleSystem>().main;
                                     effP.startColor = listColorEffect[colorArray[x0 - 1][i]];
@@ -1750,7 +1750,7 @@ public class ControllerScript : MonoBehaviour
                                     scoreCombo4++;
                                     break;
                                 case 3:
-                                    GameObject eff4 = (GameObject)Instantiate(prefEffEatItem, objBlock[x0 - 1][i].transform.position, Quaternion.identity);
+                                    GameObject eff4 = Instantiate(prefEffEatItem, objBlock[x0 - 1][i].transform.position, Quaternion.identity);
                                     eff4.transform.parent = objAllEffect.transform;
                                     var effP4 = eff4.GetComponent<ParticleSystem>().main;
                                     effP4.startColor = listColorEffect[colorArray[x0 - 1][i]];
@@ -1796,7 +1796,7 @@ public class ControllerScript : MonoBehaviour
                             switch (objArray[x0 + 1][i])
                             {
                                 case 1:
-                                    GameObject eff = (GameObject)Instantiate(prefEffEatItem, objBlock[x0 + 1][i].transform.position, Quaternion.identity);
+                                    GameObject eff = Instantiate(prefEffEatItem, objBlock[x0 + 1][i].transform.position, Quaternion.identity);
                                     eff.transform.parent = objAllEffect.transform;
                                     var effP = eff.GetComponent<ParticleSystem>().main;
                                     effP.startColor = listColorEffect[colorArray[x0 + 1][i]];
@@ -1811,7 +1811,7 @@ public class ControllerScript : MonoBehaviour
                                     scoreCombo4++;
                                     break;
                                 case 3:
-                                    GameObject eff4 = (GameObject)Instantiate(prefEffEatItem, objBlock[x0 + 1][i].transform.position, Quaternion.identity);
+                                    GameObject eff4 = Instantiate(prefEffEatItem, objBlock[x0 + 1][i].transform.position, Quaternion.identity);
                                     eff4.transform.parent = objAllEffect.transform;
                                     var effP4 = eff4.GetComponent<ParticleSystem>().main;
                                     effP4.startColor = listColorEffect[colorArray[x0 + 1][i]];
@@ -1908,7 +1908,7 @@ public class ControllerScript : MonoBehaviour
                 int rdPos = Random.Range(0, arr3.Count);
                 int rdColor = Random.Range(0, 7);
 
-                GameObject objDefault = (GameObject)Instantiate(blockDefault);
+                GameObject objDefault = Instantiate(blockDefault);
                 objDefault.GetComponent<Animator>().SetTrigger("isRefresh");
                 objDefault.GetComponent<SpriteRenderer>().sprite = listColor[rdColor];
                 objDefault.transform.parent = objBlock[arr3[rdPos][0]][arr3[rdPos][1]].transform;
@@ -1920,17 +1920,17 @@ public class ControllerScript : MonoBehaviour
                 GameObject objCombo = null;
                 if (isEatCombo2)
                 {
-                    objCombo = (GameObject)Instantiate(prefBlockCombo2);
+                    objCombo = Instantiate(prefBlockCombo2);
                     objArray[arr3[rdPos][0]][arr3[rdPos][1]] = 5;
                 }
                 if (isEatCombo3)
                 {
-                    objCombo = (GameObject)Instantiate(prefBlockCombo3);
+                    objCombo = Instantiate(prefBlockCombo3);
                     objArray[arr3[rdPos][0]][arr3[rdPos][1]] = 7;
                 }
                 if (isEatCombo4)
                 {
-                    objCombo = (GameObject)Instantiate(prefBlockCombo4);
+                    objCombo = Instantiate(prefBlockCombo4);
                     objArray[arr3[rdPos][0]][arr3[rdPos][1]] = 9;
                 }
                 objCombo.transform.parent = objBlock[arr3[rdPos][0]][arr3[rdPos][1]].transform;
@@ -1959,7 +1959,7 @@ public class ControllerScript : MonoBehaviour
 
     void addScore()
     {
-        GameObject heart2 = (GameObject)Instantiate(effectHeart2, new Vector3(posStar.position.x, posStar.position.y), Quaternion.identity);
+        GameObject heart2 = Instantiate(effectHeart2, new Vector3(posStar.position.x, posStar.position.y), Quaternion.identity);
         heart2.transform.parent = objAllEffect.transform;
         Destroy(heart2, 4f);
 

@@ -69,7 +69,7 @@ public class EndAnimationScript : MonoBehaviour
 
     public void EndAnimationCombo()
     {
-        GameObject objEff = Instantiate(prefEffCombo) as GameObject;
+        GameObject objEff = Instantiate(prefEffCombo);
         objEff.transform.parent = transform;
         objEff.transform.localPosition = Vector3.zero;
         // The combo effect removes itself after 3.5 s.
