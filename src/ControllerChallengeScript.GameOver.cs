@@ -338,7 +338,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 	/// </summary>
 	public void UsedHammer(int x, int y)
 	{
-		StartCoroutine(StartCheckBlockInScene(string.Empty, true, x, y));
+		StartCoroutine(CheckBlockInScene(string.Empty, true, x, y));
 		StaticScript.countHammer--;
 		PlayerPrefs.SetInt("hammer", StaticScript.countHammer);
 		txtHammer.text = StaticScript.countHammer.ToString();

@@ -13,7 +13,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
     /// block into a refresh block, then checks for game over. str holds cleared cell coordinates as
     /// "row-col-" pairs; isHammer with xH/yH names one cell struck directly.
     /// </summary>
-    private IEnumerator StartCheckBlockInScene(string str, bool isHammer = false, int xH = 0, int yH = 0)
+    private IEnumerator CheckBlockInScene(string str, bool isHammer = false, int xH = 0, int yH = 0)
     {
         // Seeded true so the check loop runs at least once; the CheckBlock routine is expected to
         // set it back to true when it clears something, which repeats the scan on the changed

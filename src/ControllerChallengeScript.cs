@@ -237,7 +237,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		// seconds before the final tutorial panel.
 		yield return new WaitForSeconds (0.75f);
 		UpdateScore (score, color);
-		CheckBlockInScene (str);
+		StartCheckBlockInScene (str);
 		yield return new WaitForSeconds (3f);
 		panelTutorials2.SetActive (true);
 	}
@@ -488,8 +488,8 @@ public partial class ControllerChallengeScript : MonoBehaviour
 	private List<List<int>> listCombo3 = new List<List<int>>();
 	private List<List<int>> listCombo4 = new List<List<int>>();
 
-	public void CheckBlockInScene(string str) {
-		StartCoroutine (StartCheckBlockInScene (str, false, 0, 0));
+	public void StartCheckBlockInScene(string str) {
+		StartCoroutine (CheckBlockInScene (str, false, 0, 0));
 	}
 
 	public GameObject panelAds;

@@ -150,7 +150,7 @@ public class DragingScrpit : MonoBehaviour
                         controlChallengerScript.EndTutorial0();
                         controlChallengerScript.CreateBlockPos1(15, false);
                         controlChallengerScript.UpdateScore(count, color);
-                        controlChallengerScript.CheckBlockInScene(strPosition);
+                        controlChallengerScript.StartCheckBlockInScene(strPosition);
                     }
                     else if (StaticScript.isFirstPlayer)
                     {
@@ -172,7 +172,7 @@ public class DragingScrpit : MonoBehaviour
                             controlChallengerScript.CreateBlockPos3(-1);
                         }
                         controlChallengerScript.UpdateScore(count, color);
-                        controlChallengerScript.CheckBlockInScene(strPosition);
+                        controlChallengerScript.StartCheckBlockInScene(strPosition);
                     }
                 }
 
