@@ -13,7 +13,7 @@ public static class Scenes
     public const float CellSize = 0.7f;
     public const int SquareLayer = 8, PieceLayer = 9;
 
-    /// <summary>The 33 pieces in CheckDead's order: name, then the (row, column) of each square,
+    /// <summary>The 33 pieces in CanPlace's order: name, then the (row, column) of each square,
     /// the first square being the one a drag puts on the chosen cell.</summary>
     public static readonly string[][] Pieces = new[]
     {

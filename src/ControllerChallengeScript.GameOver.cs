@@ -40,7 +40,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 	public void CheckGameOver(bool isOpen = false)
 	{
 		bool gameOver = true;
-		if (CheckDead(posBlockInScene[0]))
+		if (CanPlace(posBlockInScene[0]))
 		{
 			gameOver = false;
 			if (listBlockInScene[0].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GroupBlockOverAnimation"))
@@ -52,7 +52,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			listBlockInScene[0].GetComponent<Animator>().SetTrigger("isOver");
 		}
-		if (CheckDead(posBlockInScene[1]))
+		if (CanPlace(posBlockInScene[1]))
 		{
 			gameOver = false;
 			if (listBlockInScene[1].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GroupBlockOverAnimation"))
@@ -64,7 +64,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 		{
 			listBlockInScene[1].GetComponent<Animator>().SetTrigger("isOver");
 		}
-		if (CheckDead(posBlockInScene[2]))
+		if (CanPlace(posBlockInScene[2]))
 		{
 			gameOver = false;
 			if (listBlockInScene[2].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GroupBlockOverAnimation"))
@@ -357,7 +357,7 @@ public partial class ControllerChallengeScript : MonoBehaviour
 	/// match the order of the shape checks below; any other value returns false, and that counts as
 	/// "does not fit".
 	/// </summary>
-	private bool CheckDead(int typeBlock)
+	private bool CanPlace(int typeBlock)
 	{
 		bool result = false;
 		// In every shape check below, objArray is indexed [row][column], 0 means empty, and the

@@ -498,7 +498,7 @@ public class ControllerScript : MonoBehaviour
         bool isLoad = false;
         if (check == -1)
         {
-            // Draws one of the 33 piece shapes, whose index matches CheckDead's cases 0-32 and
+            // Draws one of the 33 piece shapes, whose index matches CanPlace's cases 0-32 and
             // listBlock.
             check = Random.Range(0, 33);
         }
@@ -2007,7 +2007,7 @@ public class ControllerScript : MonoBehaviour
         // the trigger is not repeated.
         if (posBlockInScene[0] != -1)
         {
-            if (CheckDead(posBlockInScene[0]))
+            if (CanPlace(posBlockInScene[0]))
             {
                 gameOver = false;
                 if (listBlockInScene[0].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GroupBlockOverAnimation"))
@@ -2026,7 +2026,7 @@ public class ControllerScript : MonoBehaviour
 
         if (posBlockInScene[1] != -1)
         {
-            if (CheckDead(posBlockInScene[1]))
+            if (CanPlace(posBlockInScene[1]))
             {
                 gameOver = false;
                 if (listBlockInScene[1].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GroupBlockOverAnimation"))
@@ -2045,7 +2045,7 @@ public class ControllerScript : MonoBehaviour
 
         if (posBlockInScene[2] != -1)
         {
-            if (CheckDead(posBlockInScene[2]))
+            if (CanPlace(posBlockInScene[2]))
             {
                 gameOver = false;
                 if (listBlockInScene[2].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GroupBlockOverAnimation"))
@@ -2349,7 +2349,7 @@ public class ControllerScript : MonoBehaviour
     }
 
     //Check
-    private bool CheckDead(int typeBlock)
+    private bool CanPlace(int typeBlock)
     {
         bool isCheck = false;
         switch (typeBlock)
