@@ -23,7 +23,7 @@ public class DailyGiftScript : MonoBehaviour
         if (!StaticScript.firstOpen)
         {
             objLoadDailyGift.SetActive(true);
-            StartCoroutine(GetIntenet());
+            StartCoroutine(GetInternetTime());
         }
         else
         {
@@ -31,7 +31,7 @@ public class DailyGiftScript : MonoBehaviour
         }
     }
 
-    private IEnumerator GetIntenet()
+    private IEnumerator GetInternetTime()
     {
         // Blocks until the response arrives; any request error just hides the loader and shows no
         // wheel.
@@ -76,7 +76,7 @@ public class DailyGiftScript : MonoBehaviour
     {
         objLoadDailyGift.SetActive(false);
         // Waits for the intro loading animation to finish so the wheel does not appear over it.
-        yield return new UnityEngine.WaitUntil(() => StaticScript.isEndLoading == true);
+        yield return new WaitUntil(() => StaticScript.isEndLoading == true);
         objDailyGift.SetActive(true);
 
         //gift
@@ -92,27 +92,27 @@ public class DailyGiftScript : MonoBehaviour
                 lstDaily[i].transform.GetChild(2).GetComponent<Text>().text = lstGift[i].ToString();
             }
         }
-        yield return new UnityEngine.WaitForSeconds(0.3f);
+        yield return new WaitForSeconds(0.3f);
         // Pops in six children in turn, one every 0.1 s.
         for (int i = 0; i < 6; i++)
         {
             iTween.ScaleTo(objDailyGift.transform.GetChild(0).GetChild(i).gameObject, Vector3.one, 0.5f);
-            yield return new UnityEngine.WaitForSeconds(0.1f);
+            yield return new WaitForSeconds(0.1f);
         }
     }
 
-    public void ButtonSpin(GameObject btnSpine)
+    public void ButtonSpin(GameObject btnSpin)
     {
         // The day is recorded as soon as the spin starts, so leaving mid-spin still uses up
         // today's prize.
         PlayerPrefs.SetString("dailytime", string.Format("{0:d/M/yyyy}", strDtNow));
-        btnSpine.SetActive(false);
+        btnSpin.SetActive(false);
         // Picks the winning slot 0 to 4; it indexes both lstDaily and lstGift.
         int gift = Random.Range(0, 5);
-        StartCoroutine(Spine(gift));
+        StartCoroutine(Spin(gift));
     }
 
-    private IEnumerator Spine(int count)
+    private IEnumerator Spin(int count)
     {
         int _count = 0;
         float _time = .5f;
@@ -129,7 +129,7 @@ public class DailyGiftScript : MonoBehaviour
                 lstDaily[i].transform.GetChild(0).gameObject.SetActive(false);
             }
             lstDaily[_count % 5].transform.GetChild(0).gameObject.SetActive(true);
-            yield return new UnityEngine.WaitForSeconds(_time);
+            yield return new WaitForSeconds(_time);
             // The step delay shrinks by 0.05 s per step and is held at 0.04 s once it would go
             // negative.
             _time += _timeAdd;
@@ -154,7 +154,7 @@ public class DailyGiftScript : MonoBehaviour
             {
                 lstDaily[count].transform.GetChild(0).gameObject.SetActive(false);
             }
-            yield return new UnityEngine.WaitForSeconds(0.1f);
+            yield return new WaitForSeconds(0.1f);
         }
         StaticScript.AddSound(19);
 
@@ -188,7 +188,7 @@ public class DailyGiftScript : MonoBehaviour
 
 
 
-        yield return new UnityEngine.WaitForSeconds(0.5f);
+        yield return new WaitForSeconds(0.5f);
         for (int i = 0; i < 6; i++)
         {
             iTween.ScaleTo(objDailyGift.transform.GetChild(0).GetChild(i).gameObject, Vector3.zero, 0.5f);
