@@ -67,9 +67,9 @@ public partial class ControllerChallengeScript : MonoBehaviour
                             // with an offset of -2, the next +2, and so on, which spreads the
                             // flight paths.
                             int leftright = 2;
-                            for (int num = 0; num < lstEat.Count; num++) {
-                                int row = lstEat[num][0];
-                                int col = lstEat[num][1];
+                            for (int k = 0; k < lstEat.Count; k++) {
+                                int row = lstEat[k][0];
+                                int col = lstEat[k][1];
                                 objBlock[row][col].GetComponent<BoxCollider2D>().enabled = true;
                                 objBlock[row][col].transform.GetChild(0).GetComponent<Animator>().enabled = true;
                                 objBlock[row][col].transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = listColor[7];
@@ -80,9 +80,9 @@ public partial class ControllerChallengeScript : MonoBehaviour
                             yield return new WaitForSeconds(0.5f);
 
                             int scoreAdd = 0;
-                            for (int num = 0; num < lstEat.Count; num++) {
-                                int row = lstEat[num][0];
-                                int col = lstEat[num][1];
+                            for (int k = 0; k < lstEat.Count; k++) {
+                                int row = lstEat[k][0];
+                                int col = lstEat[k][1];
                                 // Cell values 5, 7 and 9 are stored in their combo lists and keep
                                 // their children. All other values are cleared and scored. Every
                                 // cell is zeroed in objArray either way.
@@ -230,9 +230,9 @@ public partial class ControllerChallengeScript : MonoBehaviour
                             isContainEat = true;
                             isChangeNewType = true;
                             int leftright = 2;
-                            for (int num = 0; num < lstEat.Count; num++) {
-                                int row = lstEat[num][0];
-                                int col = lstEat[num][1];
+                            for (int k = 0; k < lstEat.Count; k++) {
+                                int row = lstEat[k][0];
+                                int col = lstEat[k][1];
                                 objBlock[row][col].GetComponent<BoxCollider2D>().enabled = true;
                                 objBlock[row][col].transform.GetChild(0).GetComponent<Animator>().enabled = true;
                                 objBlock[row][col].transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = listColor[7];
@@ -241,9 +241,9 @@ public partial class ControllerChallengeScript : MonoBehaviour
                             yield return new WaitForSeconds(0.5f);
 
                             int scoreAdd = 0;
-                            for (int num = 0; num < lstEat.Count; num++) {
-                                int row = lstEat[num][0];
-                                int col = lstEat[num][1];
+                            for (int k = 0; k < lstEat.Count; k++) {
+                                int row = lstEat[k][0];
+                                int col = lstEat[k][1];
                                 switch (objArray[row][col]) {
                                     case 5:
                                         listCombo2.Add(new List<int>() { row, col });
@@ -373,9 +373,9 @@ public partial class ControllerChallengeScript : MonoBehaviour
                     isContainEat = true;
                     isChangeNewType = true;
                     int leftright = 2;
-                    for (int num = 0; num < lstEat.Count; num++) {
-                        int row = lstEat[num][0];
-                        int col = lstEat[num][1];
+                    for (int k = 0; k < lstEat.Count; k++) {
+                        int row = lstEat[k][0];
+                        int col = lstEat[k][1];
                         objBlock[row][col].GetComponent<BoxCollider2D>().enabled = true;
                         objBlock[row][col].transform.GetChild(0).GetComponent<Animator>().enabled = true;
                         objBlock[row][col].transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = listColor[7];
@@ -384,9 +384,9 @@ public partial class ControllerChallengeScript : MonoBehaviour
                     yield return new WaitForSeconds(0.5f);
 
                     int scoreAdd = 0;
-                    for (int num = 0; num < lstEat.Count; num++) {
-                        int row = lstEat[num][0];
-                        int col = lstEat[num][1];
+                    for (int k = 0; k < lstEat.Count; k++) {
+                        int row = lstEat[k][0];
+                        int col = lstEat[k][1];
                         switch (objArray[row][col]) {
                             case 5:
                                 listCombo2.Add(new List<int>() { row, col });
@@ -499,9 +499,9 @@ public partial class ControllerChallengeScript : MonoBehaviour
                         isContainEat = true;
                         isChangeNewType = true;
                         int leftright = 2;
-                        for (int num = 0; num < lstEat.Count; num++) {
-                            int row = lstEat[num][0];
-                            int col = lstEat[num][1];
+                        for (int k = 0; k < lstEat.Count; k++) {
+                            int row = lstEat[k][0];
+                            int col = lstEat[k][1];
                             objBlock[row][col].GetComponent<BoxCollider2D>().enabled = true;
                             objBlock[row][col].transform.GetChild(0).GetComponent<Animator>().enabled = true;
                             objBlock[row][col].transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = listColor[7];
@@ -510,9 +510,9 @@ public partial class ControllerChallengeScript : MonoBehaviour
                         yield return new WaitForSeconds(0.5f);
 
                         int scoreAdd = 0;
-                        for (int num = 0; num < lstEat.Count; num++) {
-                            int row = lstEat[num][0];
-                            int col = lstEat[num][1];
+                        for (int k = 0; k < lstEat.Count; k++) {
+                            int row = lstEat[k][0];
+                            int col = lstEat[k][1];
                             switch (objArray[row][col]) {
                                 case 5:
                                     listCombo2.Add(new List<int>() { row, col });
