@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules, branches and error paths that the jobs rest on.</summary>
+/// <summary>The rules, branches and error paths that those features rest on.</summary>
 public class RuleTests : GameTest
 {
     static readonly (string, int)[] Singles = { ("first", 1), ("block1", 0), ("block2", 0), ("block3", 0) };

@@ -6,8 +6,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One short test for each job in ../shared/PLAN.md, played as the example plays it.</summary>
-public class JobTests : GameTest
+/// <summary>One short test for each thing the game does, played as the example plays it.</summary>
+public class FeatureTests : GameTest
 {
     static readonly (string, int)[] NoTutorial = { ("first", 1) };
 
